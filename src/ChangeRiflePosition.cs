@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ChangeRiflePosition : StateMachineBehaviour {
+
+
+	 /// <summary>
+	 /// When this animator state exits, the enemy equips its rifle.
+	 /// </summary>
+	 override public void OnStateExit(UnityEngine.Animator animator, UnityEngine.AnimatorStateInfo stateInfo, int layerIndex)
+	{
+		animator.GetComponent<Enemy_Behaviour>().EquipRifleEvent();
+	}
+
+}

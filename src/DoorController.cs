@@ -1,0 +1,55 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.AI;
+
+public class DoorController : UnityEngine.MonoBehaviour
+{
+    [HideInInspector]
+    public UnityEngine.AI.NavMeshObstacle DoorObstacle;
+    // Use this for initialization
+    bool Chk = false;
+    void Start()
+    {
+        DoorObstacle = gameObject.GetComponentInChildren<NavMeshObstacle>();
+        StartCoroutine(OpenDoors());
+    }
+
+    /// <summary>
+    /// Checks every second until Game_Controller.Instance exists, then calls Open_Doors half a
+    /// second later.
+    /// </summary>
+    IEnumerator OpenDoors()
+    {
+        yield return new WaitForSeconds(1.0f);
+
+        if (Game_Controller.Instance)
+        {
+            Invoke("Open_Doors", 0.5f);
+        }
+        else
+        {
+            StartCoroutine(OpenDoors());
+        }
+
+    }
+
+    void Open_Doors()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    /// <summary>
+    /// Carving cuts the door out of the NavMesh so agents route around it. 0.25 s is how long it
+    /// must stay still before carving.
+    /// </summary>
+    public void Door_NavMeshObstacle()
+    {
+        DoorObstacle.carving = true;
+        DoorObstacle.carvingTimeToStationary = 0.25f;
+    }
+}
