@@ -86,6 +86,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement
     [Space (10)]
     public string base64Key;
     public string[] skus;
+    public string removeAdsSku = "remove_ads";
     #endregion //AdManager_OpenIAB_Variables
     #region AdManager_OtherVariables
     internal string mediatedBanner;
@@ -240,6 +241,8 @@ public class AdsManager : MonoBehaviour, AdsPlacement
         {
             PlayerPrefs.DeleteAll();
         }
+        // A bought remove-ads SKU turns every ad placement off.
+        OnItemPurchased += (bought, sku) => { if (bought && sku == removeAdsSku) PlayerPrefs.SetString("RemoveAds", "true"); };
 
     }
     public void ShowMediationTestSuite()
@@ -258,6 +261,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement
 
         ///firebase call
         InitializeFirebase();
+        StartCoroutine(CheckConsent());
         // The subscription is made on every Start and never removed.
         MediationTestSuite.OnMediationTestSuiteDismissed += HandleMediationTestSuiteDismissed;
     }
@@ -320,11 +324,11 @@ public class AdsManager : MonoBehaviour, AdsPlacement
     #endregion //AdManager_OpenIAB
 
     #region AdManager_Consent
+    public string getCountryCodeAPI = "http://ip-api.com/json/";
     IEnumerator CheckConsent()
     {
         // The reply is parsed as plain text, not JSON, so StartConsent depends on the key name and
         // quoting staying exactly as parsed below.
-        string getCountryCodeAPI = "http://ip-api.com/json/";
         WWW www = new WWW(getCountryCodeAPI);
         yield return www;
 
@@ -899,7 +903,6 @@ public class AdsManager : MonoBehaviour, AdsPlacement
     void purchaseSucceededEvent(Purchase purchase)
     {
         Debug.Log("purchaseSucceededEvent: " + purchase);
-        // As with the rewarded event, OnItemPurchased must have a subscriber, or this line throws.
         // Failed purchases raise no OnItemPurchased call, only a log entry.
         OnItemPurchased(true, purchase.Sku);
     }

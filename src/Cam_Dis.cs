@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using EasyDamageCharacter;
 
 public class Cam_Dis : MonoBehaviour
 {

@@ -52,7 +52,7 @@ public class CodePanel : MonoBehaviour
 	{
 		if (AdsManager.Instance && AdsManager.Instance.HasRewardedVideo())
 		{
-			AdsManager.Instance.ShowRewardedVideo(RewardType.OpenPanel);
+			AdsManager.Instance.ShowRewardedVideo(RewardType.OpenPanel, 0);
 		}
 	}
 
@@ -60,7 +60,7 @@ public class CodePanel : MonoBehaviour
 	{
 		// Only a finished OpenPanel reward opens the lock. Other rewards arriving through the
 		// shared callback are ignored.
-		if (result == RewardVideoResults.Finished && type == RewardType.OpenPanel)
+		if (result == RewardVideoResults.Completed && type == RewardType.OpenPanel)
 		{
 			StartCoroutine(Access_Granted());
 		}

@@ -115,7 +115,7 @@ public class ComputerHack : MonoBehaviour
     /// </summary>
     void VideoCallBack(RewardVideoResults result, RewardType type, int value)
     {
-        if (result == RewardVideoResults.Done)
+        if (result == RewardVideoResults.Completed)
         {
             if (type == RewardType.HackSystem)
             {

@@ -15,14 +15,14 @@ public class DoorController : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Checks every second until Game_Controller.Instance exists, then calls Open_Doors half a
+    /// Checks every second until GameManager.Instance exists, then calls Open_Doors half a
     /// second later.
     /// </summary>
     IEnumerator OpenDoors()
     {
         yield return new WaitForSeconds(1.0f);
 
-        if (Game_Controller.Instance)
+        if (GameManager.Instance)
         {
             Invoke("Open_Doors", 0.5f);
         }

@@ -282,9 +282,9 @@ Enemy_Behaviour : EnemyCommonBehaviour
         // Waits a second so the level handler and player type are set before the colliders and
         // locator are changed.
         yield return new WaitForSeconds(1f);
-        if (Singleton<GameController>.Instance.levelHandler)
+        if (GameManager.Instance.level)
         {
-            if (Singleton<GameController>.Instance.levelHandler.playerType ==
+            if (GameManager.Instance.level.playerType ==
                 FurtherLevelHandler.PlayerType.policeMan)
             {
                 // When the player is a police officer these two box colliders are turned off and
@@ -691,7 +691,7 @@ Enemy_Behaviour : EnemyCommonBehaviour
         EnemyNav.speed = 0f;
         EnemyCurrentState_Var = 0f;
         // Patrol pauses are 6.5 s on level 0 and 4.5 s on other levels.
-        if (Game_Controller.Instance.LevelNo == 0)
+        if (GameManager.Instance.levelNo == 0)
         {
             yield return new WaitForSeconds(6.5f);    
         }

@@ -65,6 +65,7 @@ using UnityEngine;
         {
             Panels[1].SetActive(false);
             Gameplay.SetActive(true);
+            Player_Controller.Instance.Move_Check = true;
         }
 
         /// <summary>
@@ -81,6 +82,7 @@ using UnityEngine;
         {
             Gameplay.SetActive(true);
             Panels[2].SetActive(false);
+            Player_Controller.Instance.Move_Check = true;
         }
 
 

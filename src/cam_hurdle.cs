@@ -19,7 +19,7 @@ public class cam_hurdle : MonoBehaviour {
     {
         if (collision.gameObject.name == "Player")
         {
-            Game_Controller.Instance.Level_GameOver("CAM");
+            GameManager.Instance.LevelFail("CAM");
         }
     }
 }

@@ -1,0 +1,29 @@
+using UnityEngine.Playables;
+
+namespace Cinemachine.Timeline
+{
+    /// <summary>
+    /// The mixer of a CinemachineTrack; its inputs are the shots' playables.
+    /// </summary>
+    public sealed class CinemachineMixer : PlayableBehaviour
+    {
+        /// <summary>
+        /// Makes the camera of the input with the greatest weight the live camera of the brain that
+        /// the track is bound to (playerData). With no input weighted, the brain keeps its camera.
+        /// </summary>
+        public override void ProcessFrame(Playable playable, FrameData info, object playerData)
+        {
+            var brain = (CinemachineBrain)playerData;
+            float greatest = 0f;
+            for (int i = 0; i < playable.GetInputCount(); ++i)
+            {
+                float weight = playable.GetInputWeight(i);
+                if (weight > greatest)
+                {
+                    greatest = weight;
+                    brain.ActiveVirtualCamera = ((ScriptPlayable<CinemachineShotPlayable>)playable.GetInput(i)).GetBehaviour().VirtualCamera;
+                }
+            }
+        }
+    }
+}

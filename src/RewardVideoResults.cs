@@ -1,0 +1,7 @@
+/// <summary>
+/// How a rewarded video ended; AdsManager reports only a fully watched one.
+/// </summary>
+public enum RewardVideoResults
+{
+    Completed
+}

@@ -1,0 +1,66 @@
+// Stands in for Unity's navigation (UnityEngine.AI): an agent walks straight to its destination.
+namespace UnityEngine.AI
+{
+    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+
+    public sealed class NavMeshPath
+    {
+        public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
+        public Vector3[] corners { get; internal set; } = new Vector3[0];
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        Vector3? target;
+
+        public float speed = 3.5f;
+        public float stoppingDistance;
+        public bool isStopped;
+        public bool updateRotation = true;
+        public Vector3 velocity { get; private set; }
+
+        public bool hasPath => target.HasValue;
+        public Vector3 destination { get => target ?? transform.position; set => SetDestination(value); }
+        public float remainingDistance => target.HasValue ? Vector3.Distance(transform.position, target.Value) : 0f;
+
+        public bool SetDestination(Vector3 position)
+        {
+            if (!isActiveAndEnabled)
+            {
+                Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh.");
+                return false;
+            }
+            target = position;
+            return true;
+        }
+
+        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
+        {
+            path.status = NavMeshPathStatus.PathComplete;
+            path.corners = new[] { transform.position, targetPosition };
+            return true;
+        }
+
+        public void ResetPath() => target = null;
+
+        internal void Move(float dt)
+        {
+            velocity = Vector3.zero;
+            if (!isActiveAndEnabled || !target.HasValue || isStopped) return;
+            var to = target.Value - transform.position;
+            float left = to.magnitude - stoppingDistance;
+            if (left <= 0f) return;
+            float step = Mathf.Min(speed * dt, left);
+            transform.position += to.normalized * step;
+            if (dt > 0) velocity = to.normalized * (step / dt);
+            var flat = new Vector3(to.x, 0, to.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
+        }
+    }
+
+    public class NavMeshObstacle : Behaviour
+    {
+        public bool carving;
+        public float carvingTimeToStationary;
+    }
+}
