@@ -164,6 +164,33 @@ public static class GameplayScene
         h.rockPrefab = new GameObject("Rock");
         h.rockPrefab.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
         h.rockPrefab = Prefab(h.rockPrefab);
+        gm.bulletPrefab = h.bulletPrefab;
+        gm.rockPrefab = h.rockPrefab;
+
+        // The player's fists and guns (a muzzle each, in the order of the weapon icons), and the
+        // camera that eases to its place behind the player, to the cover place or to the aim place.
+        gm.playerHands = new[] { "mixamorig:RightHand", "mixamorig:LeftHand" }.Select(n => h.player.transform.Find(n).GetComponent<BoxCollider>()).ToArray();
+        foreach (var hand in gm.playerHands)
+        {
+            hand.transform.localPosition = new Vector3(0, 1.3f, 0.5f);
+            hand.size = new Vector3(0.3f, 0.3f, 0.3f);
+        }
+        gm.weapons = new[] { "Pistol", "Rifle", "SMG" }.Select(n => Obj(n, h.player.transform, false)).ToArray();
+        gm.muzzles = gm.weapons.Select(w => Obj("Muzzle", w.transform).transform).ToArray();
+        foreach (var muzzle in gm.muzzles) muzzle.localPosition = new Vector3(0.2f, 1.4f, 0.6f);
+        var cam = Root("Main Camera");
+        cam.tag = "MainCamera";
+        gm.playerCamera = cam.AddComponent<Camera>();
+        cam.AddComponent<MouseLooking_TC>();
+        var follow = gm.cameraFollow = cam.AddComponent<Camera_Follow>();
+        follow.Player = h.player;
+        follow.CamPos = new[] { Obj("CameraPos", h.player.transform), Obj("CoverCameraPos", h.player.transform) };
+        follow.CamPos[0].transform.localPosition = new Vector3(0, 2.5f, -3.5f);
+        follow.CamPos[1].transform.localPosition = new Vector3(1.2f, 1.5f, -2f);
+        follow.AimFollower = Obj("AimCameraPos", h.player.transform);
+        follow.AimFollower.transform.localPosition = new Vector3(0.6f, 1.8f, -1.5f);
+        follow.Follower = follow.CamPos[0];
+        cam.transform.position = follow.Follower.transform.position;
 
         foreach (var root in roots) root.SetActive(true);
         h.ads = AdsManager.Instance;
@@ -214,7 +241,7 @@ public static class GameplayScene
         ui.playerDetectedImage = Img("PlayerDetectedImage", m);
         ui.playerDetectedImage.fillAmount = 0;
         ui.iconImage = Img("WeaponIcon", m);
-        ui.weaponIcons = new List<Sprite> { new Sprite { name = "Fists" }, new Sprite { name = "Pistol" }, new Sprite { name = "Rifle" } };
+        ui.weaponIcons = new List<Sprite> { new Sprite { name = "Pistol" }, new Sprite { name = "Rifle" }, new Sprite { name = "SMG" } };
         ui.joyStick = Img("JoyStick", c).gameObject;
         ui.joyStickImage = Img("Knob", ui.joyStick.transform);
         ui.mouseLook = Img("MouseLook", c).gameObject;

@@ -38,6 +38,7 @@ public class CCTV_CAM : MonoBehaviour {
 		transform.gameObject.transform.Find ("EnemyEyes (1)").Find("CloseCollision").gameObject.SetActive (false);
 		StopCoroutine (RedBlue_Icon ());
 		gameObject.GetComponent<MapMarker> ().markerSprite = C_Icon [0];
+		StartCoroutine (Start_CamAgain ());
 	}
 	/// <summary>
 	/// After 120 seconds, restores both detection colliders and lets the sweep resume.

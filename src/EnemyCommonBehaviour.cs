@@ -53,14 +53,12 @@ public class EnemyCommonBehaviour : MonoBehaviour
     public GameObject[] Enemy_Destinations = new GameObject[0];
     public AudioClip[] EnemySounds;
 
-    // Melee reach; gunmen widen it once they reach the player.
-    public float Enemys_Distance = 2f;
-
     [HideInInspector] public GameObject Player;
     [HideInInspector] public Animator Enemy_Anim;
     [HideInInspector] public NavMeshAgent EnemyNav;
     [HideInInspector] public float EnemyHealth;
     [HideInInspector] public float EnemyCurrentState_Var;
+    [HideInInspector] public float Enemys_Distance;
     [HideInInspector] public float Attack_Time;
     [HideInInspector] public string Enemy_Attack;
     [HideInInspector] public int Des_No;
@@ -79,8 +77,8 @@ public class EnemyCommonBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Once only: the enemy stops what it was doing and chases the player. Shooters keep their own
-    /// logic.
+    /// Once only: the enemy drops its patrol or a noise it was turning to and chases the player.
+    /// Shooters keep their own logic.
     /// </summary>
     public void Alert()
     {
@@ -89,9 +87,12 @@ public class EnemyCommonBehaviour : MonoBehaviour
 
         Alert_Chk = true;
         StopAllCoroutines();
+        CancelInvoke();
         Enemy_CurrentState = Enemy_Behavior.Alert;
         EnemyNav.enabled = true;
-        // Stops just short of the melee reach, so the guard attacks without walking into the player.
+        // Attack reach: 2 units with fists or a melee weapon, 4.5 with a pistol, 7.5 with a rifle.
+        // The guard stops just inside it.
+        Enemys_Distance = EnemyType == State.Pistol ? 4.5f : EnemyType == State.Rifle ? 7.5f : 2f;
         EnemyNav.stoppingDistance = Enemys_Distance - 0.25f;
         Run_Behind_Player();
     }
@@ -108,8 +109,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
     /// </summary>
     protected IEnumerator Attack()
     {
-        while (Vector3.Distance(transform.position, Player.transform.position) < Enemys_Distance &&
-               !GameManager.Instance.playerCharacter.PlayerDead)
+        while (Vector3.Distance(transform.position, Player.transform.position) < Enemys_Distance)
         {
             Enemy_Anim.SetTrigger(Enemy_Attack);
             GameManager.Instance.ReceiveDamage(10f);
@@ -148,7 +148,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
         Death_Chk = true;
         StopAllCoroutines();
         EnemyNav.enabled = false;
-        foreach (Collider col in GetComponentsInChildren<Collider>())
+        foreach (Collider col in GetComponentsInChildren<Collider>(true))
         {
             col.enabled = false;
         }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A sight trigger of an enemy or a security camera ("FarCollision", "CloseCollision"). The player
-/// inside the far one fills the detection bar and is seen when it is full; inside the close one
-/// the player is seen at once. Leaving drains what this sight filled.
+/// inside the far one fills the detection bar, in 2 s from empty, and is seen when it is full;
+/// inside the close one the player is seen at once. Out of sight, this sight drains what it filled.
 /// </summary>
 public class Enemy_Sight : MonoBehaviour
 {
@@ -16,8 +16,8 @@ public class Enemy_Sight : MonoBehaviour
     {
         if (!inSight && filled > 0f)
         {
-            GameManager.Instance.ShowPlayerDetectedBar(Time.deltaTime * 0.5f, false);
             filled -= Time.deltaTime * 0.5f;
+            GameManager.Instance.ShowPlayerDetectedBar(Time.deltaTime * 0.5f, false);
         }
         inSight = false;
     }
@@ -28,18 +28,13 @@ public class Enemy_Sight : MonoBehaviour
             return;
 
         inSight = true;
-        if (Close)
+        if (!Close)
+        {
+            filled += Time.deltaTime * 0.5f;
+        }
+        if (Close || GameManager.Instance.ShowPlayerDetectedBar(Time.deltaTime * 0.5f, true))
         {
             PlayerSeen();
-        }
-        else
-        {
-            // The bar fills in 2 s.
-            filled += Time.deltaTime * 0.5f;
-            if (GameManager.Instance.ShowPlayerDetectedBar(Time.deltaTime * 0.5f, true))
-            {
-                PlayerSeen();
-            }
         }
     }
 

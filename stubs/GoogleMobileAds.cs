@@ -16,7 +16,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { Bottom, TopLeft, TopRight }
 
     public class AdSize
     {
@@ -24,12 +24,10 @@ namespace GoogleMobileAds.Api
         // A smart banner takes the screen's width and its own height: no fixed size.
         public static readonly AdSize SmartBanner = new AdSize(0, 0);
 
-        public int Width { get; private set; }
         public int Height { get; private set; }
 
         public AdSize(int width, int height)
         {
-            Width = width;
             Height = height;
         }
     }

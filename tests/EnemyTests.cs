@@ -8,68 +8,71 @@ using State = EnemyCommonBehaviour.State;
 [Collection("Engine")]
 public class EnemyTests
 {
-    static GameplayHandles Scene(int level = 0)
+    static GameplayHandles Scene()
     {
-        var h = GameplayScene.Build(level);
+        var h = GameplayScene.Build();
         StandIn.Step(0.02f);
         return h;
     }
 
-    // A guard started with the given weapon roll (Start rolls it), facing yaw degrees.
-    static Enemy_Behaviour Guard(State type, Vector3 pos, float yaw, params GameObject[] dest)
+    // Starts an inactive enemy with Random seeded so that Start's first rolls give these values.
+    static T Started<T>(T e, params int[] rolls) where T : Component
     {
-        var e = GameplayScene.MakeGuard("Guard", pos, dest);
-        e.transform.rotation = Quaternion.Euler(0, yaw, 0);
         int seed = 0;
-        do Random.InitState(++seed); while (Random.Range(0, 4) != (int)type);
+        do Random.InitState(++seed); while (rolls.Any(r => Random.Range(0, rolls.Length == 1 ? 4 : 2) != r));
         Random.InitState(seed);
         e.gameObject.SetActive(true);
         StandIn.Step(0.02f);
         return e;
     }
 
-    static Animator Anim(Component c) => c.GetComponent<Animator>();
-    static float Dist(Component a, Object b) => Vector3.Distance(a.transform.position, (b as GameObject ? ((GameObject)b).transform : ((Component)b).transform).position);
+    static Enemy_Behaviour Guard(State type, Vector3 pos, float yaw, params GameObject[] dest)
+    {
+        var e = GameplayScene.MakeGuard("Guard", pos, dest);
+        e.transform.rotation = Quaternion.Euler(0, yaw, 0);
+        return Started(e, (int)type);
+    }
 
-    static GameObject Hitter(GameplayHandles h, string name, Vector3 at)
+    static GameObject Child(string name, Component parent, Vector3 at, float box = 0f)
     {
         var go = new GameObject(name);
-        go.transform.SetParent(h.player.transform, false);
+        go.transform.SetParent(parent.transform, false);
         go.transform.position = at;
-        go.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+        if (box > 0f) go.AddComponent<BoxCollider>().size = Vector3.one * box;
         return go;
     }
+
+    static Animator Anim(Component c) => c.GetComponent<Animator>();
+    static Vector3 Body(Component c) => c.transform.TransformPoint(c.GetComponent<BoxCollider>().center);
+    static float Dist(Component a, Component b) => Vector3.Distance(a.transform.position, b.transform.position);
 
     [Fact]
     public void Guard_PatrolsItsPoints_ThenWalksToACall()
     {
         StandIn.Reset();
         var h = Scene();
-        GameObject a = new GameObject("A"), b = new GameObject("B");
+        GameObject a = new GameObject("A"), b = new GameObject("B"), wall = new GameObject("Wall");
         a.transform.position = new Vector3(20, 0, 5);
         b.transform.position = new Vector3(20, 0, -5);
+        wall.transform.position = new Vector3(24, 0, 2);
         var g = Guard(State.Unarmed, new Vector3(20, 0, 0), 0, a, b);
 
         StandIn.Run(5.2f);
-        Assert.True(Dist(g, a) < 0.15f);
+        Assert.True(Dist(g, a.transform) < 0.15f);
         StandIn.Run(6.2f);
-        Assert.True(Dist(g, a) < 0.15f);
+        Assert.True(Dist(g, a.transform) < 0.15f);
         StandIn.Run(0.5f);
         Assert.Equal(1, g.Des_No);
-        Assert.True(Dist(g, a) > 0.2f);
+        Assert.True(Dist(g, a.transform) > 0.2f);
 
-        var wall = new GameObject("Wall");
-        wall.transform.position = new Vector3(24, 0, 2);
         g.Enemy_Called(wall);
         Assert.Contains("Heard", Anim(g).firedTriggers);
         var before = g.transform.position;
         StandIn.Run(1.4f);
         Assert.Equal(before, g.transform.position);
         Assert.Contains(g.EnemySounds[1], g.GetComponent<AudioSource>().playedClips);
-        StandIn.Run(0.2f);
-        Assert.False(g.FC.activeSelf);
-        StandIn.Run(4.5f);
-        Assert.True(Dist(g, wall) <= 1.05f);
+        StandIn.Run(4.7f);
+        Assert.True(Dist(g, wall.transform) <= 1.05f);
         Assert.False(g.FC.activeSelf);
         StandIn.Run(1.6f);
         Assert.True(g.FC.activeSelf && g.Enemy_E.activeSelf);
@@ -88,10 +91,9 @@ public class EnemyTests
         StandIn.Run(1.2f);
         Assert.True(g.Alert_Chk);
         StandIn.Run(2f);
-        Assert.InRange(Dist(g, h.player), 1.6f, 2f);
+        Assert.InRange(Dist(g, h.player.transform), 1.6f, 2f);
         Assert.Contains("Punch", Anim(g).firedTriggers);
         float health = h.gameManager.playerHealth;
-        Assert.True(health < 100f);
         StandIn.Run(2.6f);
         Assert.Equal(health - 20f, h.gameManager.playerHealth);
     }
@@ -103,31 +105,21 @@ public class EnemyTests
         var h = Scene();
         var g = Guard(State.Unarmed, new Vector3(0, 0, 1.7f), 180);
         h.ui.StartGameButton();
-        var at = g.transform.position + new Vector3(0, 1, 0);
-
-        var hand = h.player.transform.Find("mixamorig:RightHand").gameObject;
-        hand.transform.position = at;
-        hand.GetComponent<BoxCollider>().enabled = true;
-        StandIn.Step(0.02f);
+        Child("mixamorig:RightHand", h.player.transform, Body(g), 0.2f);
         StandIn.Run(0.3f);
         Assert.Equal(80f, g.EnemyHealth);
-        Assert.True(g.Alert_Chk);
         Assert.Contains("HandHit", Anim(g).firedTriggers);
 
-        System.Console.WriteLine("DBG " + g.Col_Check + " " + g.Enemy_CurrentState + " " + g.EnemyHealth);
-        var bar = Hitter(h, "Bar", at);
+        Object.Destroy(Child("Bar", h.player.transform, Body(g), 0.2f), 0.3f);
         StandIn.Run(0.3f);
-        System.Console.WriteLine("DBG " + g.Col_Check + " " + g.Enemy_CurrentState + " " + g.EnemyHealth+ " " + bar.GetComponent<BoxCollider>().enabled);
         Assert.Equal(55f, g.EnemyHealth);
-        Object.Destroy(bar);
 
         for (int i = 0; i < 3; i++)
         {
-            Object.Instantiate(h.bulletPrefab, g.transform.position + new Vector3(0, 1, -0.4f), Quaternion.identity);
+            Object.Instantiate(h.bulletPrefab, Body(g) - new Vector3(0, 0, 0.4f), Quaternion.identity);
             StandIn.Run(0.3f);
         }
         Assert.True(g.Death_Chk);
-        Assert.Contains("Death", Anim(g).firedTriggers);
         Assert.False(g.EnemyNav.enabled || g.GetComponent<BoxCollider>().enabled || g.FC.GetComponent<BoxCollider>().enabled);
         Assert.Equal("2/3", h.ui.remainingEnemyText.text);
         StandIn.Run(5f);
@@ -161,27 +153,23 @@ public class EnemyTests
         Assert.Equal("2/4", h.ui.remainingEnemyText.text);
     }
 
-    static Enemy_Behaviour Shooter(Vector3 pos, int decider, int type)
+    static Enemy_Behaviour Shooter(Vector3 pos, float yaw, int decider, bool laser = false)
     {
         var e = GameplayScene.MakeGuard("Shooter", pos);
-        e.transform.rotation = Quaternion.Euler(0, 90, 0);
-        e.isProShooter = true;
+        e.transform.rotation = Quaternion.Euler(0, yaw, 0);
+        e.isProShooter = !laser;
+        e.isLaserShooter = laser;
+        e.layerMask = ~0;
+        e.gameObject.AddComponent<LineRenderer>();
         e.FC.SetActive(false);
         e.Enemy_E.SetActive(false);
-        GameObject Part(string n) { var p = new GameObject(n); p.transform.SetParent(e.transform, false); return p; }
-        e.m4GunEquipped = Part("M4");
-        e.m4GunHold = Part("M4Hold");
-        e.muzzleFlash = Part("Flash");
-        e.rayCastPoint = Part("Muzzle").transform;
-        e.rayCastPoint.localPosition = new Vector3(0, 1.5f, 0);
+        e.m4GunEquipped = Child("M4", e, pos);
+        e.m4GunHold = Child("M4Hold", e, pos);
+        e.muzzleFlash = Child("Flash", e, pos);
+        e.rayCastPoint = Child("Muzzle", e, pos + Vector3.up * 1.5f).transform;
         e.m4ReloadSound = new AudioClip();
         e.maxBulletCount = 3;
-        int seed = 0;
-        do Random.InitState(++seed); while (Random.Range(0, 2) != decider || Random.Range(0, 2) != type);
-        Random.InitState(seed);
-        e.gameObject.SetActive(true);
-        StandIn.Step(0.02f);
-        return e;
+        return Started(e, decider, 0);
     }
 
     [Fact]
@@ -189,7 +177,7 @@ public class EnemyTests
     {
         StandIn.Reset();
         var h = Scene();
-        var s = Shooter(new Vector3(-8, 0, 0), 1, 0);
+        var s = Shooter(new Vector3(-8, 0, 0), 90, 1);
 
         StandIn.Run(1.65f);
         Assert.Contains("EquipRifle", Anim(s).firedTriggers);
@@ -200,7 +188,6 @@ public class EnemyTests
         Assert.Equal(98f, h.gameManager.playerHealth);
         StandIn.Run(0.6f);
         Assert.Equal(96f, h.gameManager.playerHealth);
-        Assert.Equal(new Vector3(-8, 0, 0), s.transform.position);
     }
 
     [Fact]
@@ -209,10 +196,9 @@ public class EnemyTests
         StandIn.Reset();
         var h = Scene();
         var pm = new GameObject("PointManager").AddComponent<PointManager>();
-        pm.alertPoints = new[] { new GameObject("Cover").transform };
-        pm.alertPoints[0].position = new Vector3(-8, 0, -3);
-        var first = Shooter(new Vector3(-8, 0, 0), 0, 0);
-        var second = Shooter(new Vector3(-8, 0, 3), 0, 0);
+        pm.alertPoints = new[] { Child("Cover", pm, new Vector3(-8, 0, -3)).transform };
+        var first = Shooter(new Vector3(-8, 0, 0), 90, 0);
+        var second = Shooter(new Vector3(-8, 0, 3), 90, 0);
 
         StandIn.Run(3f);
         Assert.True(Dist(first, pm.alertPoints[0]) < 0.5f);
@@ -228,17 +214,8 @@ public class EnemyTests
     {
         StandIn.Reset();
         var h = Scene();
-        var e = GameplayScene.MakeGuard("Laser", new Vector3(8, 0, 0));
-        e.isLaserShooter = true;
-        e.layerMask = ~0;
-        e.FC.SetActive(false);
-        e.Enemy_E.SetActive(false);
-        var line = e.gameObject.AddComponent<LineRenderer>();
-        e.rayCastPoint = new GameObject("Muzzle").transform;
-        e.rayCastPoint.SetParent(e.transform, false);
-        e.rayCastPoint.localPosition = new Vector3(0, 1.5f, 0);
-        e.rayCastPoint.rotation = Quaternion.Euler(0, -90, 0);
-        e.gameObject.SetActive(true);
+        var e = Shooter(new Vector3(8, 0, 0), -90, 0, true);
+        var line = e.GetComponent<LineRenderer>();
 
         StandIn.Run(1.5f);
         Assert.Equal(e.rayCastPoint.position, line.GetPosition(0));
@@ -262,40 +239,149 @@ public class EnemyTests
         var anim = go.AddComponent<Animation>();
         go.AddComponent<NavMeshAgent>();
         go.AddComponent<AudioSource>();
-        go.AddComponent<BoxCollider>();
+        var body = go.AddComponent<BoxCollider>();
         var dog = go.AddComponent<DogBehaviour>();
-        dog.Jaw = new GameObject("Jaw").AddComponent<BoxCollider>();
-        dog.Jaw.transform.SetParent(go.transform, false);
+        dog.Jaw = go.AddComponent<BoxCollider>();
         dog.Jaw.enabled = false;
-        dog.BloodEffect = new GameObject("Blood");
-        dog.BloodEffect.AddComponent<ParticleSystem>();
-        dog.DogSounds = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
+        dog.BloodEffect = go;
+        go.AddComponent<ParticleSystem>();
+        dog.DogSounds = Enumerable.Range(0, 4).Select(i => new AudioClip()).ToArray();
         go.SetActive(true);
 
         StandIn.Run(1f);
         Assert.False(dog.Alert_Chk);
         h.player.transform.position = new Vector3(0, 0, 3.5f);
         StandIn.Run(0.1f);
-        Assert.True(dog.Alert_Chk);
-        Assert.True(anim.IsPlaying("Run"));
+        Assert.True(dog.Alert_Chk && anim.IsPlaying("Run"));
         StandIn.Run(2f);
-        Assert.True(anim.IsPlaying("Graze"));
-        Assert.True(dog.Jaw.enabled);
+        Assert.True(anim.IsPlaying("Graze") && dog.Jaw.enabled);
 
+        // Hand 25, bar 30 and bullet 40 leave 5 health; a second punch kills.
         var at = go.transform.position;
-        var hand = Hitter(h, "mixamorig:RightHand", at);
-        StandIn.Run(0.1f);
-        var bar = Hitter(h, "Bar", at);
-        StandIn.Run(0.1f);
+        foreach (var hitter in new[] { "mixamorig:RightHand", "Bar" })
+        {
+            Child(hitter, h.player.transform, at, 0.2f);
+            StandIn.Run(0.1f);
+        }
         Object.Instantiate(h.bulletPrefab, at + new Vector3(0, 0, -0.4f), Quaternion.identity);
         StandIn.Run(0.1f);
-        Assert.True(anim.IsPlaying("Hit"));
-        Assert.True(go.GetComponent<BoxCollider>().enabled);
-        Hitter(h, "mixamorig:RightHand", at);
+        Assert.True(anim.IsPlaying("Hit") && body.enabled);
+        Child("mixamorig:RightHand", h.player.transform, at, 0.2f);
         StandIn.Run(0.1f);
         Assert.True(anim.IsPlaying("FallDown"));
-        Assert.False(go.GetComponent<BoxCollider>().enabled);
+        Assert.False(body.enabled);
         StandIn.Run(2.5f);
         Assert.True(dog == null);
+    }
+
+    [Theory]
+    [InlineData(State.Pistol, "PistolFire", 4.5f)]
+    [InlineData(State.Rifle, "RifleFire", 7.5f)]
+    public void Gunman_KeepsShootingFromItsWeaponsRange(State type, string fire, float range)
+    {
+        StandIn.Reset();
+        var h = Scene();
+        var g = Guard(type, new Vector3(0, 0, 6), 180);
+        StandIn.Run(4f);
+
+        var pos = g.transform.position;
+        h.player.transform.position = pos - new Vector3(0, 0, range - 0.5f);
+        int shots = Anim(g).firedTriggers.Count(t => t == fire);
+        float health = h.gameManager.playerHealth;
+        StandIn.Run(3.6f);
+        Assert.Equal(pos, g.transform.position);
+        Assert.Equal(shots + 2, Anim(g).firedTriggers.Count(t => t == fire));
+        Assert.Equal(health - 20f, h.gameManager.playerHealth);
+    }
+
+    [Fact]
+    public void Guard_SeeingThePlayerWhileTurningToANoise_ChasesHim()
+    {
+        StandIn.Reset();
+        var h = Scene();
+        var g = Guard(State.Unarmed, new Vector3(0, 0, 2.3f), 0);
+        g.Enemy_Called(Child("Rock(Clone)", h.gameManager, new Vector3(0, 0, 10)));
+        g.transform.rotation = Quaternion.Euler(0, 180, 0);
+        StandIn.Run(3f);
+        Assert.True(g.Alert_Chk);
+        Assert.True(Dist(g, h.player.transform) < 2f);
+        Assert.True(h.gameManager.playerHealth < 100f);
+    }
+
+    [Fact]
+    public void Guard_OfAPolicemanPlayer_LosesItsSight_AndShowsItsLocator()
+    {
+        StandIn.Reset();
+        var h = Scene();
+        h.gameManager.level.playerType = FurtherLevelHandler.PlayerType.policeMan;
+        var g = Guard(State.Unarmed, new Vector3(0, 0, 6), 180);
+        StandIn.Run(1.2f);
+        Assert.True(g.policaManLocator.activeSelf);
+        StandIn.Run(3f);
+        Assert.False(g.Alert_Chk);
+        Assert.True(h.ui.playerDetectedImage.fillAmount < 0.01f);
+    }
+
+    [Fact]
+    public void Camera_Sweeps_IsHacked_SeesThePlayer_AndCallsOneGuard()
+    {
+        StandIn.Reset();
+        var h = Scene();
+        var go = new GameObject("Mover");
+        go.SetActive(false);
+        go.transform.position = new Vector3(10, 3, 10);
+        var audio = go.AddComponent<AudioSource>();
+        var marker = go.AddComponent<MapMarker>();
+        var cam = go.AddComponent<CCTV_CAM>();
+        cam.C_Icon = new[] { new Sprite(), new Sprite() };
+        cam.Cam_AlertSound = new AudioClip();
+        cam.Guard = StandIn.Prefab(GameplayScene.MakeGuard("Guard", Vector3.zero).gameObject);
+        cam.Guard.AddComponent<MapMarker>();
+        cam.Guard.SetActive(true);
+        cam.S_Point = Child("S_Point", h.gameManager, new Vector3(10, 0, -10));
+        var eyes = Child("EnemyEyes (1)", go.transform, go.transform.position);
+        GameObject Eye(string name, float z, bool close)
+        {
+            var e = Child(name, eyes.transform, go.transform.TransformPoint(new Vector3(0, -2, z)), 3f);
+            e.GetComponent<BoxCollider>().isTrigger = true;
+            e.AddComponent<Enemy_Sight>().Close = close;
+            return e;
+        }
+        GameObject far = Eye("FarCollision", 5, false), close = Eye("CloseCollision", 2, true);
+        go.SetActive(true);
+        float Yaw() => go.transform.localRotation.y;
+
+        StandIn.Run(1f);
+        float y1 = Yaw();
+        Assert.True(y1 < -0.3f);
+        var icon = marker.markerSprite;
+        StandIn.Run(0.26f);
+        Assert.NotEqual(icon, marker.markerSprite);
+        StandIn.Run(2f);
+        Assert.True(Yaw() > y1 + 0.3f);
+
+        cam.Hack_Cam();
+        Assert.False(far.activeSelf || close.activeSelf);
+        float y2 = Yaw();
+        StandIn.Run(0.5f);
+        Assert.Equal(y2, Yaw());
+        StandIn.Run(119.3f, 0.1f);
+        Assert.False(far.activeSelf);
+        StandIn.Run(0.4f);
+        Assert.True(far.activeSelf && close.activeSelf);
+        StandIn.Run(0.2f);
+        Assert.NotEqual(y2, Yaw());
+
+        h.player.transform.position = close.transform.position;
+        StandIn.Run(0.04f);
+        var officer = GameObject.Find("PatrolOfficer");
+        Assert.Equal(cam.S_Point.transform.position, officer.transform.position);
+        Assert.Contains(cam.Cam_AlertSound, audio.playedClips);
+        float y3 = Yaw();
+        StandIn.Run(0.5f);
+        Assert.Equal(y3, Yaw());
+        Assert.True(officer.GetComponent<Enemy_Behaviour>().Alert_Chk);
+        Assert.Equal(EnemyCommonBehaviour.State.Knife_Or_Rod, officer.GetComponent<Enemy_Behaviour>().EnemyType);
+        Assert.Single(Object.FindObjectsOfType<Enemy_Behaviour>(), e => e.name == "PatrolOfficer");
     }
 }

@@ -34,10 +34,11 @@ public class MinimapCinemachineTests
         var near = MarkedGuard(new Vector3(10, 0, 0), marker);
         StandIn.Step(0.02f);
 
-        // Enemy_Behaviour.Start gives a PatrolOfficer its Map_Marker; 10 units east is right of centre.
+        // Enemy_Behaviour.Start gives a PatrolOfficer its Map_Marker; 10 units east is
+        // right of centre, by the map's scale.
         Image icon = Icon("PatrolOfficer");
         Assert.Same(marker, icon.sprite);
-        Assert.True(icon.rectTransform.anchoredPosition.x > 1f);
+        Assert.Equal(10f * near.GetComponent<MapMarker>().scale, icon.rectTransform.anchoredPosition.x, 3);
         Assert.Equal(0f, icon.rectTransform.anchoredPosition.y, 3);
 
         // One 1000 units north stays on the rim of the inner map.
@@ -133,6 +134,11 @@ public class MinimapCinemachineTests
         ((ScriptPlayable<CinemachineMixer>)mixer).GetBehaviour().ProcessFrame(mixer, new FrameData(), brain);
 
         Assert.Equal("CamB", brain.ActiveVirtualCamera.Name);
+        // The weight decides, not the order.
+        mixer.SetInputWeight(0, 0.8f);
+        mixer.SetInputWeight(1, 0.2f);
+        ((ScriptPlayable<CinemachineMixer>)mixer).GetBehaviour().ProcessFrame(mixer, new FrameData(), brain);
+        Assert.Equal("CamA", brain.ActiveVirtualCamera.Name);
     }
 
     [Fact]

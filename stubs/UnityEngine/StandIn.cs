@@ -40,8 +40,7 @@ namespace UnityEngine
         /// <summary>A new empty scene: clock at 0, timeScale 1, PlayerPrefs emptied.</summary>
         public static void Reset()
         {
-            foreach (var go in objects.ToArray()) go.destroyed = true;
-            foreach (var c in components) c.destroyed = true;
+            foreach (var go in AllObjects()) if (go.transform.parentValue == null) DestroyNow(go);
             objects = new List<GameObject>();
             components = new List<Component>();
             coroutines = new List<Coroutine>();
