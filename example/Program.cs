@@ -57,6 +57,6 @@ public static class Program
             .Select(f => (GameObject)f.GetValue(scene.ui)).Where(p => p && p.activeInHierarchy).Select(p => p.name);
         Console.WriteLine("  HUD: " + string.Join(", ", texts));
         Console.WriteLine("  showing: " + string.Join(", ", panels));
-        Console.WriteLine($"  time {Time.time:0.00}s, timeScale {Time.timeScale}, player at {scene.player.transform.position}");
+        Console.WriteLine($"  time {Time.time:0.00}s, timeScale {Time.timeScale}, player at {scene.player.transform.position}, gate {(scene.gate.activeSelf ? "shut" : "open")}");
     }
 }
