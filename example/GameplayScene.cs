@@ -66,7 +66,6 @@ public static class GameplayScene
         var h = new GameplayHandles();
         var roots = new List<GameObject>();
         GameObject Root(string name) { var go = new GameObject(name); go.SetActive(false); roots.Add(go); return go; }
-        AudioClip[] Clips(string name, int n) => Enumerable.Range(0, n).Select(i => new AudioClip { name = name + " " + i }).ToArray();
 
         // Ads, with every ad unit set, and the consent check pointed at this machine (no file: no country).
         h.ads = Root("AdsManager").AddComponent<AdsManager>();
