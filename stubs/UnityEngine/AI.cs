@@ -16,10 +16,6 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public float stoppingDistance;
         public bool isStopped;
-        public bool updateRotation = true;
-        public Vector3 velocity { get; private set; }
-
-        public bool hasPath => target.HasValue;
         public Vector3 destination { get => target ?? transform.position; set => SetDestination(value); }
         public float remainingDistance => target.HasValue ? Vector3.Distance(transform.position, target.Value) : 0f;
 
@@ -41,20 +37,16 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public void ResetPath() => target = null;
-
         internal void Move(float dt)
         {
-            velocity = Vector3.zero;
             if (!isActiveAndEnabled || !target.HasValue || isStopped) return;
             var to = target.Value - transform.position;
             float left = to.magnitude - stoppingDistance;
             if (left <= 0f) return;
             float step = Mathf.Min(speed * dt, left);
             transform.position += to.normalized * step;
-            if (dt > 0) velocity = to.normalized * (step / dt);
             var flat = new Vector3(to.x, 0, to.z);
-            if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
+            if (flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);
         }
     }
 

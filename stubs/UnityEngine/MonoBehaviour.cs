@@ -24,7 +24,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waitingOn;
         internal int yieldFrame;
@@ -36,7 +35,7 @@ namespace UnityEngine
     {
         internal bool awoken, onEnableCalled, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => StandIn.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => StandIn.StartCoroutine(this, routine);
 
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
@@ -46,34 +45,25 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StandIn.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value }), methodName);
+            return StandIn.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value }));
         }
 
         public void StopCoroutine(IEnumerator routine) => StandIn.StopCoroutines(this, c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) => StandIn.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(string methodName) => StandIn.StopCoroutines(this, c => c.methodName == methodName);
         public void StopAllCoroutines() => StandIn.StopCoroutines(this, c => true);
 
         public void Invoke(string methodName, float time) => StandIn.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => StandIn.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => StandIn.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => StandIn.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => StandIn.IsInvoking(this, methodName);
 
         public static void print(object message) => Debug.Log(message);
     }
 
-    public struct AnimatorStateInfo
-    {
-        public int fullPathHash;
-        public float normalizedTime;
-        public bool IsName(string name) => false;
-    }
+    public struct AnimatorStateInfo { }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
-        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 }

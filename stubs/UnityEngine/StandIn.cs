@@ -112,10 +112,10 @@ namespace UnityEngine
         internal static void Register(GameObject go) => objects.Add(go);
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(g => !g.destroyed).ToArray();
 
-        internal static IEnumerable<Object> Find(Type type, bool includeInactive = false)
+        internal static IEnumerable<Object> Find(Type type)
         {
-            if (type == typeof(GameObject)) return AllObjects().Where(g => includeInactive || g.activeInHierarchy);
-            return components.Where(c => !c.destroyed && type.IsInstanceOfType(c) && (includeInactive || c.gameObject.activeInHierarchy)).ToArray();
+            if (type == typeof(GameObject)) return AllObjects().Where(g => g.activeInHierarchy);
+            return components.Where(c => !c.destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray();
         }
 
         internal static void Added(Component c)
@@ -217,7 +217,7 @@ namespace UnityEngine
             try
             {
                 var result = m.Invoke(mb, args);
-                if (result is IEnumerator routine) StartCoroutine(mb, routine, null);
+                if (result is IEnumerator routine) StartCoroutine(mb, routine);
             }
             catch (TargetInvocationException e)
             {
@@ -226,14 +226,14 @@ namespace UnityEngine
             return true;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner, routine = routine };
             c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
@@ -299,8 +299,6 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == (object)owner && i.method == method);
 
         static void RunInvoke(InvokeCall call)
         {
@@ -370,7 +368,7 @@ namespace UnityEngine
         }
 
         /// <summary>Instantiate: clones the hierarchy and points references inside it at the clone.</summary>
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (!(original is GameObject) && !(original is Component))
                 return original.ShallowCopy();
@@ -402,11 +400,6 @@ namespace UnityEngine
             {
                 root.transform.localPositionValue = position.Value;
                 root.transform.localRotationValue = rotation.Value;
-            }
-            if (parent != null)
-            {
-                root.transform.parentValue = parent;
-                parent.children.Add(root.transform);
             }
             if (root.activeInHierarchy) Activate(root);
             return map[original] as Object;
@@ -467,7 +460,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeValue;
-        public static float unscaledTime => (float)realtimeValue;
         public static float realtimeSinceStartup => (float)realtimeValue;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -495,15 +487,10 @@ namespace UnityEngine
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value;
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
     }
 
     public static class Debug
@@ -584,7 +571,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>Raised after a load; the host builds the loaded scene's objects here.</summary>
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings => StandIn.BuildScenes.Count;
         public static Scene GetActiveScene() => active;
 
         public static void LoadScene(string sceneName) => StandIn.pendingScene = sceneName;
