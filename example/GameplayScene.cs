@@ -212,9 +212,9 @@ public static class GameplayScene
         ui.crouchBtn = Btn("CrouchBtn", pc);
         ui.callOutsideBtn = Btn("CallOutsideBtn", pc);
         ui.weaponChangeBtn = Btn("WeaponChangeBtn", pc);
-        ui.stealthAttackBtn = Btn("StealthAttackBtn", pc, false);
-        ui.takeDownBtn = Btn("TakeDownBtn", pc, false);
-        ui.stealKeys = Btn("StealKeysBtn", pc, false);
+        ui.stealthAttackBtn = Btn("StealthAttackBtn", pc);
+        ui.takeDownBtn = Btn("TakeDownBtn", pc);
+        ui.stealKeys = Btn("StealKeysBtn", pc);
         ui.shootingControls = Panel("ShootingControls", m);
         ui.shootingControlTutorial = Panel("ShootingControlTutorial", m);
         ui.coverControls = Panel("CoverControls", m);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -15,24 +16,25 @@ public static class Program
     {
         StandIn.Reset();
         UnityEngine.Random.InitState(7);
-        var scene = GameplayScene.Build();
-        StandIn.Step(0.02f);
-        Show(scene);
+        GameplayScene.Load();
+        Show(GameplayScene.Current);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             Console.WriteLine("> " + line);
-            if (words[0] == "move" && words.Length == 3)
+            var scene = GameplayScene.Current;
+            float x = 0, y = 0;
+            if (words[0] == "move" && words.Length == 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y))
             {
-                scene.playerControl.moveX = float.Parse(words[1]);
-                scene.playerControl.moveY = float.Parse(words[2]);
+                scene.playerControl.moveX = x;
+                scene.playerControl.moveY = y;
             }
-            else if (words[0] == "wait" && words.Length == 2) StandIn.Run(float.Parse(words[1]));
+            else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], out x)) StandIn.Run(x);
             else if (!Press(scene, words)) Console.WriteLine("unknown command: " + line);
             StandIn.Step(0.02f);
-            Show(scene);
+            Show(GameplayScene.Current);
         }
     }
 
@@ -41,8 +43,10 @@ public static class Program
         foreach (var target in new MonoBehaviour[] { scene.ui, scene.codePanel, scene.laptop })
         {
             var method = target.GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance);
-            if (method == null || method.GetParameters().Length != words.Length - 1) continue;
-            var args = method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray();
+            if (!target || !target.isActiveAndEnabled || method == null || method.GetParameters().Length != words.Length - 1) continue;
+            object[] args;
+            try { args = method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray(); }
+            catch (FormatException) { return false; }
             var result = method.Invoke(target, args);
             if (result is System.Collections.IEnumerator routine) target.StartCoroutine(routine);
             return true;
@@ -57,6 +61,7 @@ public static class Program
             .Select(f => (GameObject)f.GetValue(scene.ui)).Where(p => p && p.activeInHierarchy).Select(p => p.name);
         Console.WriteLine("  HUD: " + string.Join(", ", texts));
         Console.WriteLine("  showing: " + string.Join(", ", panels));
-        Console.WriteLine($"  time {Time.time:0.00}s, timeScale {Time.timeScale}, player at {scene.player.transform.position}, gate {(scene.gate.activeSelf ? "shut" : "open")}");
+        var where = scene.player ? $", player at {scene.player.transform.position}, gate {(scene.gate.activeSelf ? "shut" : "open")}" : "";
+        Console.WriteLine($"  scene {SceneManager.GetActiveScene().name}, time {Time.time:0.00}s, timeScale {Time.timeScale}{where}");
     }
 }
