@@ -105,10 +105,12 @@ public class EnemyCommonBehaviour : MonoBehaviour
 
     /// <summary>
     /// Attacks every Attack_Time while the player stays within reach; each attack costs the
-    /// player 10 health. Out of reach, the enemy runs again.
+    /// player 10 health. Meanwhile the state is Attack, in which Enemy_Behaviour keeps facing and
+    /// following the player. Out of reach, the enemy runs again.
     /// </summary>
     protected IEnumerator Attack()
     {
+        Enemy_CurrentState = Enemy_Behavior.Attack;
         while (Vector3.Distance(transform.position, Player.transform.position) < Enemys_Distance)
         {
             Enemy_Anim.SetTrigger(Enemy_Attack);

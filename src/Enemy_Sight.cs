@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A sight trigger of an enemy or a security camera ("FarCollision", "CloseCollision"). The player
 /// inside the far one fills the detection bar, in 2 s from empty, and is seen when it is full;
-/// inside the close one the player is seen at once. Out of sight, this sight drains what it filled.
+/// inside the close one the player is seen at once. Out of sight, this sight drains what it filled
+/// and no more; a dead enemy's sights do nothing.
 /// </summary>
 public class Enemy_Sight : MonoBehaviour
 {
@@ -11,13 +12,20 @@ public class Enemy_Sight : MonoBehaviour
 
     float filled;
     bool inSight;
+    EnemyCommonBehaviour enemy;
+
+    void Start()
+    {
+        enemy = GetComponentInParent<EnemyCommonBehaviour>();
+    }
 
     void Update()
     {
-        if (!inSight && filled > 0f)
+        if (!inSight && filled > 0f && !(enemy && enemy.Death_Chk))
         {
-            filled -= Time.deltaTime * 0.5f;
-            GameManager.Instance.ShowPlayerDetectedBar(Time.deltaTime * 0.5f, false);
+            float drain = Mathf.Min(filled, Time.deltaTime * 0.5f);
+            filled -= drain;
+            GameManager.Instance.ShowPlayerDetectedBar(drain, false);
         }
         inSight = false;
     }
@@ -28,11 +36,16 @@ public class Enemy_Sight : MonoBehaviour
             return;
 
         inSight = true;
-        if (!Close)
+        if (Close)
         {
-            filled += Time.deltaTime * 0.5f;
+            PlayerSeen();
+            return;
         }
-        if (Close || GameManager.Instance.ShowPlayerDetectedBar(Time.deltaTime * 0.5f, true))
+        // Counts only what the bar took, so a full bar adds nothing to take back later.
+        float before = GameManager.Instance.uiManager.playerDetectedImage.fillAmount;
+        bool full = GameManager.Instance.ShowPlayerDetectedBar(Time.deltaTime * 0.5f, true);
+        filled += GameManager.Instance.uiManager.playerDetectedImage.fillAmount - before;
+        if (full)
         {
             PlayerSeen();
         }
@@ -43,7 +56,6 @@ public class Enemy_Sight : MonoBehaviour
     /// </summary>
     void PlayerSeen()
     {
-        EnemyCommonBehaviour enemy = GetComponentInParent<EnemyCommonBehaviour>();
         if (enemy)
         {
             enemy.Alert();

@@ -31,7 +31,7 @@ public class GameManager : MonoBehaviour
 
     bool isGameStarted, isGameOver;
     float elapsedTime;
-    int totalEnemies, enemiesKilled;
+    int enemiesKilled;
 
     void Awake()
     {
@@ -61,20 +61,36 @@ public class GameManager : MonoBehaviour
         uiManager.startingDetailsPanel.SetActive(false);
         uiManager.mainPanel.SetActive(true);
         uiManager.miniMapPanel.SetActive(true);
-        totalEnemies = FindObjectsOfType<EnemyCommonBehaviour>().Length;
-        uiManager.SetRemainingEnemyText(totalEnemies, totalEnemies);
+        ShowRemainingEnemies();
         isGameStarted = true;
     }
 
     public void EnemyKilled()
     {
         enemiesKilled++;
-        uiManager.SetRemainingEnemyText(totalEnemies - enemiesKilled, totalEnemies);
-        if (enemiesKilled == totalEnemies && !isGameOver)
+        if (ShowRemainingEnemies() == 0 && !isGameOver)
         {
             isGameOver = true;
             StartCoroutine(uiManager.ShowLevelCompleteUI());
         }
+    }
+
+    /// <summary>
+    /// The enemies still alive, a guard that came later (a camera's) included, out of all the level
+    /// has had; answers how many are left.
+    /// </summary>
+    int ShowRemainingEnemies()
+    {
+        int left = 0;
+        foreach (EnemyCommonBehaviour enemy in FindObjectsOfType<EnemyCommonBehaviour>())
+        {
+            if (!enemy.Death_Chk)
+            {
+                left++;
+            }
+        }
+        uiManager.SetRemainingEnemyText(left, enemiesKilled + left);
+        return left;
     }
 
     /// <summary>

@@ -36,6 +36,20 @@ public class PlayerCharacter : MonoBehaviour
     }
 
     /// <summary>
+    /// A dog's jaw (DogBehaviour.Active_Jaw) touching the player bites as hard as a guard's attack;
+    /// the jaw is switched off so one bite counts once.
+    /// </summary>
+    void OnCollisionEnter(Collision collision)
+    {
+        DogBehaviour dog = collision.collider.GetComponentInParent<DogBehaviour>();
+        if (dog && collision.collider == dog.Jaw)
+        {
+            dog.Deactive_Jaw();
+            GameManager.Instance.ReceiveDamage(10f);
+        }
+    }
+
+    /// <summary>
     /// The nearest living enemy within range, or null; withKeys counts only those holding keys.
     /// </summary>
     public Enemy_Behaviour NearestEnemy(float range, bool withKeys = false)

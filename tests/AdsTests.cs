@@ -128,7 +128,7 @@ public class AdsTests
         StandIn.Reset();
         var h = Scene();
         h.ui.StartGameButton();
-        foreach (var guard in h.guards) h.gameManager.EnemyKilled();
+        foreach (var guard in h.guards) guard.Destroy_Assinated();
         Assert.Equal(500, PlayerPrefs.GetInt("Cash"));
         h.ui.DoubleReward();
         Assert.Equal(1500, PlayerPrefs.GetInt("Cash"));

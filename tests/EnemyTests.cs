@@ -83,19 +83,36 @@ public class EnemyTests
     {
         StandIn.Reset();
         var h = Scene();
+        // A guard that looks away takes back what its sight put in; once dead, its sight stops.
+        var dead = Guard(State.Unarmed, new Vector3(-6, 0, 0), 90);
+        StandIn.Run(1.5f);
+        dead.transform.rotation = Quaternion.Euler(0, -90, 0);
+        StandIn.Run(0.5f);
+        Assert.InRange(h.ui.playerDetectedImage.fillAmount, 0.45f, 0.55f);
+        dead.Enemy_Heatlh(100f, "Hand");
         var g = Guard(State.Unarmed, new Vector3(0, 0, 6), 180);
 
-        StandIn.Run(1f);
+        StandIn.Run(0.9f);
         Assert.False(g.Alert_Chk);
-        Assert.InRange(h.ui.playerDetectedImage.fillAmount, 0.4f, 0.6f);
-        StandIn.Run(1.2f);
+        StandIn.Run(0.2f);
         Assert.True(g.Alert_Chk);
         StandIn.Run(2f);
-        Assert.InRange(Dist(g, h.player.transform), 1.6f, 2f);
+        Assert.InRange(Dist(g, h.player.transform), 1.6f, 1.75f);
         Assert.Contains("Punch", Anim(g).firedTriggers);
         float health = h.gameManager.playerHealth;
         StandIn.Run(2.6f);
         Assert.Equal(health - 20f, h.gameManager.playerHealth);
+
+        // The guard stays upright facing the player, so two punches in reach each land.
+        h.player.transform.position = g.transform.position - new Vector3(0, 0, 0.9f);
+        for (int i = 0; i < 2; i++)
+        {
+            h.ui.PunchBtn(true);
+            StandIn.Run(0.1f);
+            h.ui.PunchBtn(false);
+            StandIn.Run(0.3f);
+        }
+        Assert.Equal(60f, g.EnemyHealth);
     }
 
     [Fact]
@@ -177,10 +194,16 @@ public class EnemyTests
     {
         StandIn.Reset();
         var h = Scene();
-        var s = Shooter(new Vector3(-8, 0, 0), 90, 1);
+        var s = Shooter(new Vector3(-18, 0, 0), 90, 1);
+        s.rayCastDetectorRange = 20f;
 
-        StandIn.Run(1.65f);
+        // Seen from beyond its 15 units, it walks without firing until inside them.
+        StandIn.Run(1.5f);
         Assert.Contains("EquipRifle", Anim(s).firedTriggers);
+        Assert.False(Anim(s).GetBool("Firing"));
+        Assert.True(Dist(s, h.player.transform) > 15f);
+        StandIn.Run(1.1f);
+        Assert.True(Dist(s, h.player.transform) < 15f);
         Assert.True(Anim(s).GetBool("Firing"));
         Assert.Equal(98f, h.gameManager.playerHealth);
         Assert.Contains("Reload", Anim(s).firedTriggers);
@@ -242,6 +265,8 @@ public class EnemyTests
         var body = go.AddComponent<BoxCollider>();
         var dog = go.AddComponent<DogBehaviour>();
         dog.Jaw = go.AddComponent<BoxCollider>();
+        dog.Jaw.center = new Vector3(0, 0.5f, 0.7f);
+        dog.Jaw.size = Vector3.one * 0.4f;
         dog.Jaw.enabled = false;
         dog.BloodEffect = go;
         go.AddComponent<ParticleSystem>();
@@ -254,7 +279,10 @@ public class EnemyTests
         StandIn.Run(0.1f);
         Assert.True(dog.Alert_Chk && anim.IsPlaying("Run"));
         StandIn.Run(2f);
-        Assert.True(anim.IsPlaying("Graze") && dog.Jaw.enabled);
+        Assert.True(anim.IsPlaying("Graze"));
+        Assert.Equal(90f, h.gameManager.playerHealth);
+        StandIn.Run(3f);
+        Assert.Equal(80f, h.gameManager.playerHealth);
 
         // Hand 25, bar 30 and bullet 40 leave 5 health; a second punch kills.
         var at = go.transform.position;

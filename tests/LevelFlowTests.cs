@@ -117,15 +117,20 @@ public class LevelFlowTests
     {
         StandIn.Reset();
         var h = Started();
+        // A guard that comes after the start, as a camera sends one, counts among those left.
+        var sent = GameplayScene.MakeGuard("PatrolOfficer", new Vector3(0, 0, 40));
+        sent.gameObject.SetActive(true);
         h.guards[0].Grab_Fall();
+        h.guards[1].Grab_Fall();
         StandIn.Run(1.6f);
-        Assert.Equal("1/2", h.ui.remainingEnemyText.text);
+        Assert.Equal("1/3", h.ui.remainingEnemyText.text);
+        StandIn.Run(6.1f);
         Assert.False(h.ui.levelCompletedPanel.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("Cash"));
 
-        h.guards[1].Grab_Fall();
+        sent.Grab_Fall();
         StandIn.Run(1.6f);
-        Assert.Equal("0/2", h.ui.remainingEnemyText.text);
+        Assert.Equal("0/3", h.ui.remainingEnemyText.text);
         Assert.Equal(500, PlayerPrefs.GetInt("Cash"));
         Assert.Equal(100, PlayerPrefs.GetInt("XP"));
         Assert.Equal("500", h.ui.levelCompleteCashText.text);

@@ -40,10 +40,10 @@ namespace UnityEngine.AI
         internal void Move(float dt)
         {
             if (!isActiveAndEnabled || !target.HasValue || isStopped) return;
+            // Like Unity's agent it stops once within its stopping distance, never past the destination.
             var to = target.Value - transform.position;
-            float left = to.magnitude - stoppingDistance;
-            if (left <= 0f) return;
-            float step = Mathf.Min(speed * dt, left);
+            if (to.magnitude <= stoppingDistance || to.magnitude == 0f) return;
+            float step = Mathf.Min(speed * dt, to.magnitude);
             transform.position += to.normalized * step;
             var flat = new Vector3(to.x, 0, to.z);
             if (flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);

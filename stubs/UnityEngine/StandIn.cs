@@ -62,16 +62,16 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Runs one frame.</summary>
+        /// <summary>Runs one frame, in Unity's order: physics contacts come before Update.</summary>
         public static void Step(float deltaTime)
         {
             inFrame = true;
             Time.Advance(deltaTime);
             SceneManager.Advance();
             RunStarts();
+            Physics.Contacts();
             foreach (var mb in Live<MonoBehaviour>()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
             foreach (var agent in Live<AI.NavMeshAgent>()) agent.Move(Time.deltaTime);
-            Physics.Contacts();
             foreach (var c in coroutines.ToArray()) if (!c.done && !(c.waitingOn is WaitForEndOfFrame) && Ready(c)) Advance(c);
             foreach (var call in invokes.ToArray()) RunInvoke(call);
             foreach (var mb in Live<MonoBehaviour>()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
