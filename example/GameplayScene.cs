@@ -124,7 +124,7 @@ public static class GameplayScene
         h.playerCharacter = gm.playerCharacter = h.player.AddComponent<PlayerCharacter>();
         h.playerCharacter.prisonKeys = Obj("PrisonKeys", h.player.transform, false);
         gm.Player = h.player.AddComponent<FPSPlayer>();
-        // At the feet, the height of the guards' own pivots, so a guard that turns to it stays upright.
+        // At the feet, as high as the guards' pivots, so a guard that turns to it stays upright.
         gm.Player.fpsPlayerLookAtPoint = Obj("LookAtPoint", h.player.transform).transform;
         h.player.AddComponent<Player_BehaviourController>();
         foreach (var hand in new[] { "mixamorig:RightHand", "mixamorig:LeftHand" })

@@ -123,8 +123,9 @@ Enemy_Behaviour : EnemyCommonBehaviour
         if (!isPointToPointMovement && !isProShooter && gameObject.name != "PatrolOfficer")
         {
             // Rolls a random weapon type for ordinary patrollers; point-to-point walkers, pro
-            // shooters and the guards a camera sends (PatrolOfficer) keep their set type. Random.Range with int bounds excludes the upper bound,
-            // so every State value can be picked, e.g. four values give 0..3.
+            // shooters and the guards a camera sends (PatrolOfficer) keep their set type.
+            // Random.Range with int bounds excludes the upper bound, so every State value can be
+            // picked, e.g. four values give 0..3.
             EnemyType = (State) Random.Range(0, System.Enum.GetValues(typeof(State)).Length);
         }
 

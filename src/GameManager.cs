@@ -48,7 +48,8 @@ public class GameManager : MonoBehaviour
     void Update()
     {
         // The damage image fades back to clear after each hit's flash.
-        uiManager.playerDamageImage.color = Color.Lerp(uiManager.playerDamageImage.color, Color.clear, uiManager.damageImageFlashSpeed * Time.deltaTime);
+        uiManager.playerDamageImage.color = Color.Lerp(uiManager.playerDamageImage.color, Color.clear,
+            uiManager.damageImageFlashSpeed * Time.deltaTime);
         if (isGameStarted && !isGameOver)
         {
             elapsedTime += Time.deltaTime;
@@ -94,7 +95,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first end of a level counts: a fail after it is complete, or a second fail, does nothing.
+    /// Only the first end of a level counts: a fail after it is complete, or a second fail, does
+    /// nothing.
     /// </summary>
     public void LevelFail(string message)
     {
@@ -106,11 +108,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The HUD's main panel is away while a lock is being opened (LockSituation) and once the level has ended.
+    /// The HUD's main panel is away while a lock is being opened (LockSituation) and once the level
+    /// has ended.
     /// </summary>
     public bool CheckForLockSituation()
     {
-        return !playerCharacter.PlayerDead && !playerCharacter.IsPlayerOpeningDoor && uiManager.mainPanel.activeSelf;
+        return !playerCharacter.PlayerDead && !playerCharacter.IsPlayerOpeningDoor &&
+            uiManager.mainPanel.activeSelf;
     }
 
     public void OpenRelevantLockedObject(bool isLocked)
@@ -143,7 +147,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Every enemy that sees the player fills the one bar, and drains it when it does not; true once it is full.
+    /// Every enemy that sees the player fills the one bar, and drains it when it does not; true once
+    /// it is full.
     /// </summary>
     public bool ShowPlayerDetectedBar(float amount, bool isIncreasing)
     {
@@ -201,11 +206,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A free patrol point away from the asker, so a walker that has just freed its point moves on; null when none is free.
+    /// A free patrol point away from the asker, so a walker that has just freed its point moves on;
+    /// null when none is free.
     /// </summary>
     public Transform AssignPoint(Transform asker)
     {
-        List<Transform> freePoints = patrolPoints.FindAll(p => !assignedPoints.Contains(p) && Vector3.Distance(p.position, asker.position) > 0.5f);
+        List<Transform> freePoints = patrolPoints.FindAll(p => !assignedPoints.Contains(p) &&
+            Vector3.Distance(p.position, asker.position) > 0.5f);
         if (freePoints.Count == 0)
         {
             return null;
@@ -273,7 +280,10 @@ public class GameManager : MonoBehaviour
         if (bulletsFired < magazineSize)
         {
             bulletsFired++;
-            Instantiate(bulletPrefab, muzzles[currentWeapon].position, muzzles[currentWeapon].rotation);
+            GameObject bullet = Instantiate(bulletPrefab, muzzles[currentWeapon].position,
+                muzzles[currentWeapon].rotation);
+            // The weapons run Pistol, Rifle, SMG, as BulletType's first three do.
+            bullet.GetComponent<Bullet_Move>().BT = (Bullet_Move.BulletType)currentWeapon;
         }
     }
 
@@ -301,7 +311,8 @@ public class GameManager : MonoBehaviour
 
     public void Zoom()
     {
-        playerCamera.fieldOfView = playerCamera.fieldOfView == zoomFieldOfView ? normalFieldOfView : zoomFieldOfView;
+        playerCamera.fieldOfView =
+            playerCamera.fieldOfView == zoomFieldOfView ? normalFieldOfView : zoomFieldOfView;
     }
 
     /// <summary>
@@ -315,7 +326,8 @@ public class GameManager : MonoBehaviour
             Vector3 blast = Player.transform.position + Player.transform.forward * throwDistance;
             foreach (Enemy_Behaviour enemy in FindObjectsOfType<Enemy_Behaviour>())
             {
-                if (!enemy.Death_Chk && Vector3.Distance(enemy.transform.position, blast) <= grenadeRadius)
+                if (!enemy.Death_Chk &&
+                    Vector3.Distance(enemy.transform.position, blast) <= grenadeRadius)
                 {
                     enemy.Enemy_Heatlh(100f, "Grenade");
                 }
@@ -408,14 +420,16 @@ public class GameManager : MonoBehaviour
     public void ThrowRockFunction()
     {
         Player.GetComponent<Animator>().SetTrigger("ThrowRock");
-        CallEnemiesInEarshot(Instantiate(rockPrefab, Player.transform.position + Player.transform.forward * throwDistance, Quaternion.identity));
+        Vector3 landing = Player.transform.position + Player.transform.forward * throwDistance;
+        CallEnemiesInEarshot(Instantiate(rockPrefab, landing, Quaternion.identity));
     }
 
     void CallEnemiesInEarshot(GameObject noise)
     {
         foreach (Enemy_Behaviour enemy in FindObjectsOfType<Enemy_Behaviour>())
         {
-            if (!enemy.Death_Chk && Vector3.Distance(enemy.transform.position, noise.transform.position) <= earshotRadius)
+            if (!enemy.Death_Chk &&
+                Vector3.Distance(enemy.transform.position, noise.transform.position) <= earshotRadius)
             {
                 enemy.Enemy_Called(noise);
             }

@@ -44,6 +44,7 @@ using UnityEngine;
                     if (D <= 8)
                     {
                         Panels[1].SetActive(true);
+                        GameManager.Instance.FirstEnemy = true;
                         Player_Controller.Instance.Move_Check = false;
                         Gameplay.SetActive(false);
                         Done_Chk = true;

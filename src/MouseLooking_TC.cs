@@ -2,17 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// On the camera; Camera_Follow turns it off in cover. Weapon_Weilded follows whether the shooting
-/// controls are up.
+/// controls are up, while it is off too.
 /// </summary>
 public class MouseLooking_TC : MonoBehaviour
 {
-    public bool Weapon_Weilded;
-
-    void Update()
+    public bool Weapon_Weilded
     {
-        if (GameManager.Instance)
-        {
-            Weapon_Weilded = GameManager.Instance.areWeaponsActive;
-        }
+        get { return GameManager.Instance && GameManager.Instance.areWeaponsActive; }
     }
 }

@@ -420,8 +420,8 @@ public class LevelFlowTests
         PlayerPrefs.SetInt("Tutorial_Shown", 1);
         Assert.True(Tutorial().Gameplay.activeSelf);
 
+        // Meeting the first enemy is what lets the next cover press show the cover tutorial.
         var coverTip = h.ui.explanatoryTutorials.GetComponent<StartingTutorial>().coverControlsTutorial;
-        h.gameManager.FirstEnemy = true;
         h.ui.TakeCoverBtn();
         Assert.True(h.ui.explanatoryTutorials.activeSelf && coverTip.activeSelf);
         coverTip.SetActive(false);

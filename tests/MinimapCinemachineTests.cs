@@ -121,14 +121,14 @@ public class MinimapCinemachineTests
             ((CinemachineShot)track.CreateClip<CinemachineShot>().asset).VirtualCamera.exposedName = id;
         string unresolvedName = track.GetClips().Last().displayName;
 
-        Playable mixer = track.CreateTrackMixer(graph, brain.gameObject, 2);
+        Playable mixer = track.CreateTrackMixer(graph, brain.gameObject, 3);
 
         // Clips are named after their cameras; one whose camera does not resolve keeps its name.
         Assert.Equal(new[] { "CamA", "CamB", unresolvedName }, track.GetClips().Select(c => c.displayName));
-        Assert.Equal(2, mixer.GetInputCount());
+        Assert.Equal(3, mixer.GetInputCount());
 
-        var shots = track.GetClips().Take(2).Select(c => ((CinemachineShot)c.asset).CreatePlayable(graph, brain.gameObject)).ToArray();
-        for (int i = 0; i < 2; i++) graph.Connect(shots[i], 0, mixer, i);
+        var shots = track.GetClips().Select(c => ((CinemachineShot)c.asset).CreatePlayable(graph, brain.gameObject)).ToArray();
+        for (int i = 0; i < 3; i++) graph.Connect(shots[i], 0, mixer, i);
         mixer.SetInputWeight(0, 0.2f);
         mixer.SetInputWeight(1, 0.8f);
         ((ScriptPlayable<CinemachineMixer>)mixer).GetBehaviour().ProcessFrame(mixer, new FrameData(), brain);
@@ -139,6 +139,12 @@ public class MinimapCinemachineTests
         mixer.SetInputWeight(1, 0.2f);
         ((ScriptPlayable<CinemachineMixer>)mixer).GetBehaviour().ProcessFrame(mixer, new FrameData(), brain);
         Assert.Equal("CamA", brain.ActiveVirtualCamera.Name);
+
+        // A shot with no camera is passed over; a track bound to no brain does nothing.
+        mixer.SetInputWeight(2, 1f);
+        ((ScriptPlayable<CinemachineMixer>)mixer).GetBehaviour().ProcessFrame(mixer, new FrameData(), brain);
+        Assert.Equal("CamA", brain.ActiveVirtualCamera.Name);
+        ((ScriptPlayable<CinemachineMixer>)mixer).GetBehaviour().ProcessFrame(mixer, new FrameData(), null);
     }
 
     [Fact]

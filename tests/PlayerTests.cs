@@ -79,6 +79,18 @@ public class PlayerTests
 
         ui.OnNextWeaponButtonClick(true);
         Assert.True(ui.iconImage.sprite.name == "Rifle" && gm.weapons[1].activeSelf);
+        // A rifle bullet lives 0.3 s, where a pistol bullet lives 0.25 s (fired away from the gate).
+        StandIn.Run(0.5f);
+        h.player.transform.rotation = Quaternion.Euler(0, 90, 0);
+        ui.FireBtnClick(true);
+        StandIn.Step(0.02f);
+        ui.FireBtnClick(false);
+        var rifleBullet = Object.FindObjectsOfType<Bullet_Move>().Single();
+        StandIn.Run(0.28f);
+        Assert.True(rifleBullet != null);
+        StandIn.Run(0.04f);
+        Assert.True(rifleBullet == null);
+        h.player.transform.rotation = Quaternion.identity;
         ui.OnPrevWeaponButtonClick(true);
         ui.OnPrevWeaponButtonClick(true);
         Assert.Equal("SMG", ui.iconImage.sprite.name);
@@ -281,6 +293,16 @@ public class PlayerTests
         h.ui.ActivateShootingControlBtn();
         StandIn.Run(3f);
         Assert.True(follow.GetComponent<MouseLooking_TC>().Weapon_Weilded && Dist(follow, At(follow.AimFollower)) < 0.01f);
+
+        // Cover taken and left while aiming: once the shooting controls go, the camera is back
+        // behind the player with mouse look on.
+        h.ui.TakeCoverBtn();
+        h.gameManager.TakeCover(false);
+        StandIn.Run(0.5f);
+        h.ui.ChangeBtnState("ShootingControls", false);
+        StandIn.Run(3f);
+        Assert.True(follow.Follower == follow.CamPos[0] && follow.GetComponent<MouseLooking_TC>().enabled);
+        Assert.True(Dist(follow, At(follow.CamPos[0])) < 0.01f);
 
         // Against a wall the box nears Close_Pos; after the contact both pull back to Far.
         var dis = O("Cam", true).AddComponent<Cam_Dis>();

@@ -40,7 +40,7 @@ namespace UnityEngine.AI
         internal void Move(float dt)
         {
             if (!isActiveAndEnabled || !target.HasValue || isStopped) return;
-            // Like Unity's agent it stops once within its stopping distance, never past the destination.
+            // As Unity's agent: stops once within its stopping distance, never past the destination.
             var to = target.Value - transform.position;
             if (to.magnitude <= stoppingDistance || to.magnitude == 0f) return;
             float step = Mathf.Min(speed * dt, to.magnitude);

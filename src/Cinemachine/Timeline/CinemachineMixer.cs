@@ -9,19 +9,26 @@ namespace Cinemachine.Timeline
     {
         /// <summary>
         /// Makes the camera of the input with the greatest weight the live camera of the brain that
-        /// the track is bound to (playerData). With no input weighted, the brain keeps its camera.
+        /// the track is bound to (playerData). With no input weighted, the brain keeps its camera; a
+        /// shot with no camera is passed over, and a track bound to no brain does nothing.
         /// </summary>
         public override void ProcessFrame(Playable playable, FrameData info, object playerData)
         {
-            var brain = (CinemachineBrain)playerData;
+            var brain = playerData as CinemachineBrain;
+            if (brain == null)
+            {
+                return;
+            }
             float greatest = 0f;
             for (int i = 0; i < playable.GetInputCount(); ++i)
             {
                 float weight = playable.GetInputWeight(i);
-                if (weight > greatest)
+                var shot =
+                    ((ScriptPlayable<CinemachineShotPlayable>)playable.GetInput(i)).GetBehaviour();
+                if (weight > greatest && shot.VirtualCamera != null)
                 {
                     greatest = weight;
-                    brain.ActiveVirtualCamera = ((ScriptPlayable<CinemachineShotPlayable>)playable.GetInput(i)).GetBehaviour().VirtualCamera;
+                    brain.ActiveVirtualCamera = shot.VirtualCamera;
                 }
             }
         }
