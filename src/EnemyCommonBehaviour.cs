@@ -32,6 +32,9 @@ public class EnemyCommonBehaviour : MonoBehaviour
 
     #endregion
 
+    // What one attack of a guard, or a dog's bite, costs the player.
+    public const float AttackDamage = 10f;
+
     public State EnemyType;
     public Enemy_Behavior Enemy_CurrentState;
     public bool isProShooter;
@@ -114,7 +117,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
         while (Vector3.Distance(transform.position, Player.transform.position) < Enemys_Distance)
         {
             Enemy_Anim.SetTrigger(Enemy_Attack);
-            GameManager.Instance.ReceiveDamage(10f);
+            GameManager.Instance.ReceiveDamage(AttackDamage);
             yield return new WaitForSeconds(Attack_Time);
         }
 

@@ -45,7 +45,7 @@ public class PlayerCharacter : MonoBehaviour
         if (dog && collision.collider == dog.Jaw)
         {
             dog.Deactive_Jaw();
-            GameManager.Instance.ReceiveDamage(10f);
+            GameManager.Instance.ReceiveDamage(EnemyCommonBehaviour.AttackDamage);
         }
     }
 
