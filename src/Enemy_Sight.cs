@@ -4,7 +4,7 @@ using UnityEngine;
 /// A sight trigger of an enemy or a security camera ("FarCollision", "CloseCollision"). The player
 /// inside the far one fills the detection bar, in 2 s from empty, and is seen when it is full;
 /// inside the close one the player is seen at once. Out of sight, this sight drains what it filled
-/// and no more; a dead enemy's sights do nothing.
+/// and no more, and a switched-off one gives it all back; a dead enemy's sights fill nothing.
 /// </summary>
 public class Enemy_Sight : MonoBehaviour
 {
@@ -21,13 +21,20 @@ public class Enemy_Sight : MonoBehaviour
 
     void Update()
     {
-        if (!inSight && filled > 0f && !(enemy && enemy.Death_Chk))
+        if (!inSight && filled > 0f)
         {
             float drain = Mathf.Min(filled, Time.deltaTime * 0.5f);
             filled -= drain;
             GameManager.Instance.ShowPlayerDetectedBar(drain, false);
         }
         inSight = false;
+    }
+
+    void OnDisable()
+    {
+        if (filled > 0f && GameManager.Instance)
+            GameManager.Instance.ShowPlayerDetectedBar(filled, false);
+        filled = 0f;
     }
 
     void OnTriggerStay(Collider other)

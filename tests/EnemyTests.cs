@@ -83,16 +83,18 @@ public class EnemyTests
     {
         StandIn.Reset();
         var h = Scene();
-        // A guard that looks away takes back what its sight put in; once dead, its sight stops.
+        // A guard that looks away takes back what its sight put in, and so does a dead one.
         var dead = Guard(State.Unarmed, new Vector3(-6, 0, 0), 90);
         StandIn.Run(1.5f);
         dead.transform.rotation = Quaternion.Euler(0, -90, 0);
         StandIn.Run(0.5f);
         Assert.InRange(h.ui.playerDetectedImage.fillAmount, 0.45f, 0.55f);
         dead.Enemy_Heatlh(100f, "Hand");
+        StandIn.Run(1.05f);
+        Assert.True(h.ui.playerDetectedImage.fillAmount < 0.01f);
         var g = Guard(State.Unarmed, new Vector3(0, 0, 6), 180);
 
-        StandIn.Run(0.9f);
+        StandIn.Run(1.9f);
         Assert.False(g.Alert_Chk);
         StandIn.Run(0.2f);
         Assert.True(g.Alert_Chk);
@@ -400,8 +402,13 @@ public class EnemyTests
         StandIn.Run(0.2f);
         Assert.NotEqual(y2, Yaw());
 
+        // What the far sight put in goes back once the camera has seen the player and shut its eyes.
+        h.player.transform.position = far.transform.position;
+        StandIn.Run(0.1f);
+        Assert.True(h.ui.playerDetectedImage.fillAmount > 0.03f);
         h.player.transform.position = close.transform.position;
         StandIn.Run(0.04f);
+        Assert.True(h.ui.playerDetectedImage.fillAmount < 0.001f);
         var officer = GameObject.Find("PatrolOfficer");
         Assert.Equal(cam.S_Point.transform.position, officer.transform.position);
         Assert.Contains(cam.Cam_AlertSound, audio.playedClips);
