@@ -114,7 +114,8 @@ public class AdsManager : MonoBehaviour, AdsPlacement
     {
         // The loader is parented to the canvas with worldPositionStays false, so it takes the
         // canvas layout rather than its prefab world position. CanvasObj must be set first, or
-        // this throws.
+        // this throws. A loader still showing from an earlier trigger is removed first.
+        if (LoaderObj) Destroy(LoaderObj);
         LoaderObj = Instantiate(AdLoader);
         LoaderObj.transform.SetParent(GetCanvas().transform, false);
     }
@@ -340,8 +341,9 @@ public class AdsManager : MonoBehaviour, AdsPlacement
             // The reply is split on the literal key "countryCode", so element 1 is the text right
             // after that key. Substring(3, 2) skips the three characters of closing quote, colon
             // and opening quote and takes the two-letter code. For example, in
-            // `"countryCode":"DE",` it yields DE.
-            countryCode = arrString.GetValue(1).ToString().Substring(3, 2);
+            // `"countryCode":"DE",` it yields DE. An error reply has no such key and sets no code.
+            if (arrString.Length > 1)
+                countryCode = arrString.GetValue(1).ToString().Substring(3, 2);
         }
         // This runs whether or not a country code was read. If countryCode stays null, it matches
         // none of the listed codes and no consent prompt is shown.
@@ -366,7 +368,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement
         // The age prompt is shown only for the listed country codes and only while
         // "ConsentReceived" is not "true". Once SetConsent has run, it is never asked again on
         // this device.
-        if (countryCode == "BE" || countryCode == "EL" || countryCode == "LT" || countryCode == "PT" || countryCode == "BG" || countryCode == "ES" || countryCode == "LU" || countryCode == "RO" || countryCode == "CZ" || countryCode == "FR" || countryCode == "HU" || countryCode == "SI" || countryCode == "DK" || countryCode == "HR" || countryCode == "MT" || countryCode == "SK" || countryCode == "DE" || countryCode == "IT" || countryCode == "NL" || countryCode == "FI" || countryCode == "EE" || countryCode == "CY" || countryCode == "AT" || countryCode == "SE" || countryCode == "IE" || countryCode == "LV" || countryCode == "PL" || countryCode == "UK" || countryCode == "CH" || countryCode == "NO" || countryCode == "IS" || countryCode == "LI")
+        if (countryCode == "BE" || countryCode == "GR" || countryCode == "LT" || countryCode == "PT" || countryCode == "BG" || countryCode == "ES" || countryCode == "LU" || countryCode == "RO" || countryCode == "CZ" || countryCode == "FR" || countryCode == "HU" || countryCode == "SI" || countryCode == "DK" || countryCode == "HR" || countryCode == "MT" || countryCode == "SK" || countryCode == "DE" || countryCode == "IT" || countryCode == "NL" || countryCode == "FI" || countryCode == "EE" || countryCode == "CY" || countryCode == "AT" || countryCode == "SE" || countryCode == "IE" || countryCode == "LV" || countryCode == "PL" || countryCode == "GB" || countryCode == "CH" || countryCode == "NO" || countryCode == "IS" || countryCode == "LI")
        {
             // A missing key reads as "false", so a first run counts as no consent received.
             if (PlayerPrefs.GetString("ConsentReceived", "false") == "false")
@@ -481,14 +483,14 @@ public class AdsManager : MonoBehaviour, AdsPlacement
         string adUnitId = admobRectBannerId;
         if (!TestMode)
         {
-            // This uses the custom-position constructor: x is half the screen width and y is one
-            // standard banner height plus 10, placing the square just below a top banner. With a
-            // 1080-wide screen the x is 540.
-            rectbannerView = new BannerView(adUnitId, new AdSize(250, 250), Screen.width / 2, AdSize.Banner.Height + 10);
+            // This uses the custom-position constructor, in dp: x centres the 250 dp square on the
+            // screen's width in dp (pixels * 160 / dpi) and y is one standard banner height plus
+            // 10, placing the square just below a top banner. 1080 pixels at 480 dpi give x 55.
+            rectbannerView = new BannerView(adUnitId, new AdSize(250, 250), (int)(Screen.width * 160 / Screen.dpi - 250) / 2, AdSize.Banner.Height + 10);
         }
         else
         {
-            rectbannerView = new BannerView("ca-app-pub-3940256099942544/6300978111", new AdSize(250, 250), Screen.width / 2, AdSize.Banner.Height + 10);
+            rectbannerView = new BannerView("ca-app-pub-3940256099942544/6300978111", new AdSize(250, 250), (int)(Screen.width * 160 / Screen.dpi - 250) / 2, AdSize.Banner.Height + 10);
         }
 
         // Create an empty ad request.
@@ -736,7 +738,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement
         // finishes, so the first call usually returns false.
         if (!rewardBasedVideo.IsLoaded())
         {
-            rewardBasedVideo.LoadAd(rewardedRequest, admobRewardBasedVideoAdId);
+            rewardBasedVideo.LoadAd(rewardedRequest, TestMode ? "ca-app-pub-3940256099942544/5224354917" : admobRewardBasedVideoAdId);
         }
 
         return rewardBasedVideo.IsLoaded();
@@ -756,9 +758,10 @@ public class AdsManager : MonoBehaviour, AdsPlacement
         {
             _rewardType = rewardType;
             _rewardValue = rewardAmount;
-            // The handler is added per show and removed inside itself, so each show reports at
-            // most one reward. If it were added only once at init, the handler would run but could
-            // report stale reward values.
+            // The handler is added per show and removed inside itself, or here when the last video
+            // was closed early, so each show reports at most one reward. If it were added only
+            // once at init, the handler would run but could report stale reward values.
+            rewardBasedVideo.OnAdRewarded -= RewardBasedVideo_OnAdRewarded;
             rewardBasedVideo.OnAdRewarded += RewardBasedVideo_OnAdRewarded;
             rewardBasedVideo.Show();
         }
@@ -1050,8 +1053,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement
     IEnumerator ShowLoadingAd()
     {
         yield return new WaitForSecondsRealtime(3f);
-        // LoaderObj holds only the latest loader. If two triggers overlap, the first loader is
-        // overwritten and only the later one is destroyed here.
+        // LoaderObj holds only the latest loader; a trigger that overlaps removes the one before it.
         Destroy(LoaderObj);
         if (HasInterstitial(ref onLoadingInterstitial))
         {

@@ -53,8 +53,15 @@ public class AdsTestManager : MonoBehaviour {
 	}
 	public void PurchaseProduct(string InAppID)
 	{
+		AdsManager.Instance.OnItemPurchased -= Instance_OnItemPurchased;
 		AdsManager.Instance.OnItemPurchased += Instance_OnItemPurchased;
 		AdsManager.Instance.PurchaseProduct(InAppID);
+	}
+
+	void OnDestroy()
+	{
+		if (AdsManager.Instance)
+			AdsManager.Instance.OnItemPurchased -= Instance_OnItemPurchased;
 	}
 
 	void Instance_OnItemPurchased(bool _result, string _productID)

@@ -25,7 +25,7 @@ public class Animation_Test : MonoBehaviour {
 	}
 	public void StopStealth_Attack(){
 		gameObject.transform.parent=null;
-		gameObject.transform.rotation=new Quaternion(0,gameObject.transform.rotation.y,0,1);
+		gameObject.transform.rotation=Quaternion.Euler(0,gameObject.transform.eulerAngles.y,0);
 		
 
 	}

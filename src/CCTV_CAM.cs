@@ -21,7 +21,7 @@ public class CCTV_CAM : MonoBehaviour {
     /// </summary>
     void OnEnable()
     {
-        StartCoroutine(RedBlue_Icon());
+        StartCoroutine("RedBlue_Icon");
         N = 0;
 		AS= GetComponent<AudioSource> ();
 		if (Constants.isSoundOn ()) {
@@ -36,12 +36,12 @@ public class CCTV_CAM : MonoBehaviour {
 		// Update.
 		transform.gameObject.transform.Find ("EnemyEyes (1)").Find("FarCollision").gameObject.SetActive (false);
 		transform.gameObject.transform.Find ("EnemyEyes (1)").Find("CloseCollision").gameObject.SetActive (false);
-		StopCoroutine (RedBlue_Icon ());
+		StopCoroutine ("RedBlue_Icon");
 		gameObject.GetComponent<MapMarker> ().markerSprite = C_Icon [0];
 		StartCoroutine (Start_CamAgain ());
 	}
 	/// <summary>
-	/// After 120 seconds, restores both detection colliders and lets the sweep resume.
+	/// After 120 seconds, restores both detection colliders and lets the sweep and the marker blink resume.
 	/// </summary>
 	IEnumerator Start_CamAgain(){
 		print ("I Tried Again");
@@ -50,6 +50,8 @@ public class CCTV_CAM : MonoBehaviour {
 		transform.gameObject.transform.Find ("EnemyEyes (1)").Find("FarCollision").gameObject.SetActive (true);
 		transform.gameObject.transform.Find ("EnemyEyes (1)").Find("CloseCollision").gameObject.SetActive (true);
 		Hacked = false;
+		if (!Alert)
+			StartCoroutine ("RedBlue_Icon");
 		StopCoroutine (Start_CamAgain());
 	}
 	// Update is called once per frame
@@ -102,7 +104,7 @@ public class CCTV_CAM : MonoBehaviour {
 	}
 	public void StartMovement(){
 		Alert = false;
-		StartCoroutine(RedBlue_Icon());
+		StartCoroutine("RedBlue_Icon");
 			if(Constants.isSoundOn ()){	
 				AS.Play ();
 			}
@@ -131,7 +133,7 @@ public class CCTV_CAM : MonoBehaviour {
         yield return new WaitForSeconds(0.25f);
         gameObject.GetComponent<MapMarker>().markerSprite = C_Icon[1];
         yield return new WaitForSeconds(0.25f);
-        StartCoroutine(RedBlue_Icon());
+        StartCoroutine("RedBlue_Icon");
 
     }
 

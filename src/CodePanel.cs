@@ -145,6 +145,8 @@ public class CodePanel : MonoBehaviour
 
 	public void Enter_Pressed () {
 		if (!Access) {
+			// Input is blocked while the code is checked; Access_Chk sets Access from the result.
+			Access = true;
 			StartCoroutine (Access_Chk ());
 			Play_Sounds (2);
 		}

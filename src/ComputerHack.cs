@@ -161,7 +161,7 @@ public class ComputerHack : MonoBehaviour
         {
             T1[i].text = (T1_S + i).ToString();
         }
-        StartCoroutine(T1_Count());
+        StartCoroutine("T1_Count");
     }
     void T2_Range()
     {
@@ -173,7 +173,7 @@ public class ComputerHack : MonoBehaviour
         {
             T2[i].text = (T2_S + i).ToString();
         }
-        StartCoroutine(T2_Count());
+        StartCoroutine("T2_Count");
     }
     void T3_Range()
     {
@@ -185,7 +185,7 @@ public class ComputerHack : MonoBehaviour
         {
             T3[i].text = (T3_S + i).ToString();
         }
-        StartCoroutine(T3_Count());
+        StartCoroutine("T3_Count");
     }
     void T4_Range()
     {
@@ -197,7 +197,7 @@ public class ComputerHack : MonoBehaviour
         {
             T4[i].text = (T4_S + i).ToString();
         }
-        StartCoroutine(T4_Count());
+        StartCoroutine("T4_Count");
     }
     void T5_Range()
     {
@@ -209,7 +209,7 @@ public class ComputerHack : MonoBehaviour
         {
             T5[i].text = (T5_S + i).ToString();
         }
-        StartCoroutine(T5_Count());
+        StartCoroutine("T5_Count");
     }
 
     /// <summary>
@@ -229,7 +229,7 @@ public class ComputerHack : MonoBehaviour
                 else
                     T1[i].text = f;
             }
-            StartCoroutine(T1_Count());
+            StartCoroutine("T1_Count");
         }
     }
     IEnumerator T2_Count()
@@ -246,7 +246,7 @@ public class ComputerHack : MonoBehaviour
                 else
                     T2[i].text = f;
             }
-            StartCoroutine(T2_Count());
+            StartCoroutine("T2_Count");
         }
     }
     IEnumerator T3_Count()
@@ -262,7 +262,7 @@ public class ComputerHack : MonoBehaviour
                 else
                     T3[i].text = f;
             }
-            StartCoroutine(T3_Count());
+            StartCoroutine("T3_Count");
         }
     }
     IEnumerator T4_Count()
@@ -278,7 +278,7 @@ public class ComputerHack : MonoBehaviour
                 else
                     T4[i].text = f;
             }
-            StartCoroutine(T4_Count());
+            StartCoroutine("T4_Count");
         }
     }
     IEnumerator T5_Count()
@@ -294,7 +294,7 @@ public class ComputerHack : MonoBehaviour
                 else
                     T5[i].text = f;
             }
-            StartCoroutine(T5_Count());
+            StartCoroutine("T5_Count");
         }
     }
 
@@ -307,7 +307,7 @@ public class ComputerHack : MonoBehaviour
         if (!Chk_B1)
         {
             Chk_B1 = true;
-            StopCoroutine(T1_Count());
+            StopCoroutine("T1_Count");
             // The match compares the displayed strings.
             if ((T1_).ToString() == T1[2].text)
             {
@@ -333,7 +333,7 @@ public class ComputerHack : MonoBehaviour
         {
             Btn1_T.text = "STOP";
             Chk_B1 = false;
-            StartCoroutine(T1_Count());
+            StartCoroutine("T1_Count");
         }
         Btn_ClickSound();
     }
@@ -346,7 +346,7 @@ public class ComputerHack : MonoBehaviour
         if (!Chk_B2)
         {
             Chk_B2 = true;
-            StopCoroutine(T2_Count());
+            StopCoroutine("T2_Count");
             if ((T2_).ToString() == T2[2].text)
             {
                 Btn[1].image.color = new Color(0, 1, 0);
@@ -371,7 +371,7 @@ public class ComputerHack : MonoBehaviour
         {
             Btn2_T.text = "STOP";
             Chk_B2 = false;
-            StartCoroutine(T2_Count());
+            StartCoroutine("T2_Count");
         }
         Btn_ClickSound();
     }
@@ -381,7 +381,7 @@ public class ComputerHack : MonoBehaviour
         if (!Chk_B3)
         {
             Chk_B3 = true;
-            StopCoroutine(T3_Count());
+            StopCoroutine("T3_Count");
             if ((T3_).ToString() == T3[2].text)
             {
                 Btn[2].image.color = new Color(0, 1, 0);
@@ -406,7 +406,7 @@ public class ComputerHack : MonoBehaviour
         {
             Btn3_T.text = "STOP";
             Chk_B3 = false;
-            StartCoroutine(T3_Count());
+            StartCoroutine("T3_Count");
         }
         Btn_ClickSound();
     }
@@ -416,7 +416,7 @@ public class ComputerHack : MonoBehaviour
         if (!Chk_B4)
         {
             Chk_B4 = true;
-            StopCoroutine(T4_Count());
+            StopCoroutine("T4_Count");
             if ((T4_).ToString() == T4[2].text)
             {
                 Btn[3].image.color = new Color(0, 1, 0);
@@ -441,7 +441,7 @@ public class ComputerHack : MonoBehaviour
         {
             Btn4_T.text = "STOP";
             Chk_B4 = false;
-            StartCoroutine(T4_Count());
+            StartCoroutine("T4_Count");
         }
         Btn_ClickSound();
     }
@@ -451,7 +451,7 @@ public class ComputerHack : MonoBehaviour
         if (!Chk_B5)
         {
             Chk_B5 = true;
-            StopCoroutine(T5_Count());
+            StopCoroutine("T5_Count");
             if ((T5_).ToString() == T5[2].text)
             {
                 Btn[4].image.color = new Color(0, 1, 0);
@@ -476,7 +476,7 @@ public class ComputerHack : MonoBehaviour
         {
             Btn5_T.text = "STOP";
             Chk_B5 = false;
-            StartCoroutine(T5_Count());
+            StartCoroutine("T5_Count");
         }
         Btn_ClickSound();
     }

@@ -86,8 +86,9 @@ public class DogBehaviour : MonoBehaviour
         }
 
         // Walk makes sure only one Stay_Idle starts per arrival; Stay_Idle sets it back once it
-        // has picked the next waypoint.
-        if (SB == StartBehviour.Walking && Nav.remainingDistance <= 0.1f && Walk && !Alert_Chk)
+        // has picked the next waypoint. The agent halts at its stopping distance, so arrival
+        // counts from there.
+        if (SB == StartBehviour.Walking && Nav.remainingDistance <= Nav.stoppingDistance + 0.1f && Walk && !Alert_Chk)
         {
             StartCoroutine(Stay_Idle());
             Walk = false;
@@ -197,6 +198,7 @@ public class DogBehaviour : MonoBehaviour
             switch (collision.gameObject.name)
             {
                 case "mixamorig:RightHand":
+                case "mixamorig:LeftHand":
                     Dog_Health(25);
                     break;
                 case "Bar":

@@ -426,7 +426,7 @@ Enemy_Behaviour : EnemyCommonBehaviour
                     }
                     else if (Enemy_CurrentState == Enemy_Behavior.Idle_Walk)
                     {
-                        StartCoroutine(StayIdle_Turn());
+                        StartCoroutine("StayIdle_Turn");
                         Walk_Chk = false;
                         Enemy_CurrentState = Enemy_Behavior.Idle;
                     }
@@ -813,7 +813,7 @@ Enemy_Behaviour : EnemyCommonBehaviour
         // MoveTowardSound.
         EnemyNav.enabled = false;
         Enemy_CurrentState = Enemy_Behavior.Idle;
-        StopCoroutine(StayIdle_Turn());
+        StopCoroutine("StayIdle_Turn");
         Enemy_Anim.SetTrigger("Heard");
         Sound_Obj = S_Obj;
         Invoke("MoveTowardSound", 1.5f);
@@ -867,7 +867,7 @@ Enemy_Behaviour : EnemyCommonBehaviour
     private bool VisibilityPoint()
     {
         // The ray follows the body's forward direction, so the shooter has to face the player. A
-        // hit on anything else leaves isPlayerVisible unchanged.
+        // hit on anything else, or no hit, clears isPlayerVisible.
         if (Physics.Raycast(rayCastPoint.position, transform.forward, out hit, rayCastDetectorRange))
         {
             Debug.DrawRay(rayCastPoint.position, transform.forward * rayCastDetectorRange, Color.blue);
@@ -875,6 +875,10 @@ Enemy_Behaviour : EnemyCommonBehaviour
             if (hit.collider.gameObject.GetComponent<FPSPlayer>())
             {
                 isPlayerVisible = true;
+            }
+            else
+            {
+                isPlayerVisible = false;
             }
         }
         else
@@ -1291,17 +1295,20 @@ Enemy_Behaviour : EnemyCommonBehaviour
                 isPlayerVisible = true;
                 isPlayerSeen = true;
 
-                // Starts the aim timer only once; coroutineStarted is cleared only when the aim
-                // ends without the player in the beam.
+                // Starts the aim timer only once; coroutineStarted is cleared when the aim ends
+                // without the player in the beam, or when the beam loses him.
                 if (!coroutineStarted)
                 {
-                    StartCoroutine(StartTimer());
+                    StartCoroutine("StartTimer");
                     coroutineStarted = true;
                 }
             }
             else
             {
-                StopCoroutine(StartTimer());
+                // The beam lost the player: the aim timer is cancelled and may start again.
+                StopCoroutine("StartTimer");
+                coroutineStarted = false;
+                ReadyForLaserHit(false);
             }
         }
 
@@ -1336,7 +1343,7 @@ Enemy_Behaviour : EnemyCommonBehaviour
         else
         {
             coroutineStarted = false;
-            ReadyForLaserHit();
+            ReadyForLaserHit(false);
         }
 
         StopCoroutine(StartTimer());

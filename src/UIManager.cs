@@ -59,6 +59,7 @@ public class UIManager : MonoBehaviour
     public List<Sprite> weaponIcons;
     public Image iconImage;
     int weaponIndex;
+    bool miniMapShown;
 
     public Button doubleReward;
 
@@ -497,6 +498,8 @@ public class UIManager : MonoBehaviour
         // A timeScale of 0 stops scaled coroutines and physics until ResumeGame, or a scene change
         // through Home, Next or Replay, sets it back to 1.
         Time.timeScale = 0;
+        // The minimap is hidden while paused; ResumeGame shows it again if it was showing.
+        miniMapShown = miniMapPanel.activeSelf;
         miniMapPanel.SetActive(false);
         pausePanel.SetActive(true);
         pauseBtn.gameObject.SetActive(false);
@@ -504,6 +507,7 @@ public class UIManager : MonoBehaviour
     public void ResumeGame()
     {
         Time.timeScale = 1;
+        miniMapPanel.SetActive(miniMapShown);
         pausePanel.SetActive(false);
         pauseBtn.gameObject.SetActive(true);
 
@@ -647,8 +651,9 @@ public class UIManager : MonoBehaviour
     }
     public void DoubleReward()
     {
-        // Subscribes only for this one video; the handler removes itself after any result, so
-        // repeated presses do not stack grants.
+        // Subscribes only for this one video; the handler removes itself after any result, and a
+        // press before that result replaces the earlier subscription, so grants do not stack.
+        AdsManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
         AdsManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
         AdsManager.Instance.ShowRewardedVideo(RewardType.Cash, 500);
     }

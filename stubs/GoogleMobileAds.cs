@@ -2,7 +2,8 @@
 // the rewarded video, with no network. A load with a non-empty ad unit id succeeds at once. What the
 // user does in a shown interstitial (closing it) arrives on the next frame, after Show has returned,
 // as the plugin raises it on Unity's main thread; a rewarded video reports its reward from Show.
-// Stand-in only: BannerView.Views, AdUnitId, IsVisible; InterstitialAd.Shown.
+// Stand-in only: BannerView.Views, AdUnitId, X, IsVisible; InterstitialAd.Shown; RewardBasedVideoAd.AdUnitId,
+// ClosesNextEarly.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -54,6 +55,8 @@ namespace GoogleMobileAds.Api
         public static readonly List<BannerView> Views = new List<BannerView>();
 
         public string AdUnitId { get; private set; }
+        /// <summary>Stand-in only: the left edge (dp) a custom-position banner was given.</summary>
+        public int X { get; private set; }
         bool loaded;
         bool shown = true;
 
@@ -69,6 +72,7 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize adSize, int x, int y)
         {
             AdUnitId = adUnitId;
+            X = x;
             Views.Add(this);
         }
 
@@ -138,6 +142,11 @@ namespace GoogleMobileAds.Api
 
         bool loaded;
 
+        /// <summary>Stand-in only: the ad unit id of the last load.</summary>
+        public string AdUnitId { get; private set; }
+        /// <summary>Stand-in only: the user closes the next video shown before its end, so it gives no reward.</summary>
+        public bool ClosesNextEarly;
+
         public event EventHandler<Reward> OnAdRewarded;
 
         RewardBasedVideoAd()
@@ -146,6 +155,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
+            AdUnitId = adUnitId;
             loaded = !string.IsNullOrEmpty(adUnitId);
         }
 
@@ -154,13 +164,15 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        /// <summary>The user watches the whole video: the reward comes, and the next show needs a new load.</summary>
+        /// <summary>The user watches the whole video (unless ClosesNextEarly): the reward comes, and the next show needs a new load.</summary>
         public void Show()
         {
             if (!loaded)
                 return;
             loaded = false;
-            if (OnAdRewarded != null)
+            if (ClosesNextEarly)
+                ClosesNextEarly = false;
+            else if (OnAdRewarded != null)
                 OnAdRewarded(this, new Reward());
         }
     }

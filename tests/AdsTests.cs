@@ -18,13 +18,14 @@ public class AdsTests
     const string RemoveAds = "remove_ads";
 
     // The Gameplay scene, run until every ad is requested (StartRequesting spaces them 0.2 s apart).
-    static GameplayHandles Scene(string countryAnswer = null)
+    static GameplayHandles Scene(string countryAnswer = null, bool testMode = false)
     {
         InterstitialAd.Shown.Clear();
         BannerView.Views.Clear();
         FirebaseAnalytics.LoggedEvents.Clear();
         MediationTestSuite.ShownAppIds.Clear();
         var h = GameplayScene.Build();
+        h.ads.TestMode = testMode;
         if (countryAnswer != null)
         {
             string file = Path.Combine(Path.GetTempPath(), "h2-ads-country.json");
@@ -64,6 +65,12 @@ public class AdsTests
         StandIn.Run(0.2f);
         Assert.Null(Loader(h));
         Assert.Equal(new[] { "stand-in-onPauseInterstitialId" }, InterstitialAd.Shown);
+        // A second trigger within the first one's 3 s leaves no loader behind.
+        TestPanel().GameFailPanel();
+        StandIn.Run(1f);
+        TestPanel().GameCompletePanel();
+        StandIn.Run(3.1f);
+        Assert.Null(Loader(h));
         NoExceptions();
     }
 
@@ -76,6 +83,8 @@ public class AdsTests
         var others = new[] { "admobTopLeftBannerId", "admobTopRightBannerId", "admobRectBannerId" }.Select(View).ToArray();
         Assert.True(View("admobMenuBannerId").IsVisible);
         Assert.All(others, v => Assert.False(v.IsVisible));
+        // The 250 dp square is centred on the 360 dp wide screen (1080 px at 480 dpi).
+        Assert.Equal(55, View("admobRectBannerId").X);
         h.ui.PauseGame();
         Assert.All(others, v => Assert.True(v.IsVisible));
         h.ui.ResumeGame();
@@ -87,8 +96,14 @@ public class AdsTests
     public void HealthVideo_GivesThePlayerFiftyHealth()
     {
         StandIn.Reset();
-        var h = Scene();
+        var h = Scene(testMode: true);
         h.gameManager.ReceiveDamage(60);
+        // A video closed early gives nothing, and the next one, reloaded as a test ad, gives 50 once.
+        RewardBasedVideoAd.Instance.ClosesNextEarly = true;
+        h.ui.ShowRewardedVideo();
+        Assert.Equal(40f, h.gameManager.playerHealth);
+        Assert.True(h.ads.HasRewardedVideo());
+        Assert.Equal("ca-app-pub-3940256099942544/5224354917", RewardBasedVideoAd.Instance.AdUnitId);
         h.ui.ShowRewardedVideo();
         Assert.Equal(90f, h.gameManager.playerHealth);
         Assert.Equal("90", h.ui.healthText.text);
@@ -222,11 +237,14 @@ public class AdsTests
         Assert.NotNull(Popup(h));
     }
 
-    [Fact]
-    public void Consent_GermanPlayerAnsweringNotUnder16_GivesConsent()
+    [Theory]
+    [InlineData("DE")]
+    [InlineData("GR")]
+    [InlineData("GB")]
+    public void Consent_EuropeanPlayerAnsweringNotUnder16_GivesConsent(string country)
     {
         StandIn.Reset();
-        var h = Scene("{\"status\":\"success\",\"country\":\"Germany\",\"countryCode\":\"DE\",\"region\":\"BE\"}");
+        var h = Scene("{\"status\":\"success\",\"countryCode\":\"" + country + "\",\"region\":\"BE\"}");
         var box = Popup(h);
         Assert.Equal("Age Verification", box.headingText.text);
         Assert.Equal("Are you under 16?", box.instructionText.text);

@@ -56,9 +56,16 @@ public class EnemyTests
         b.transform.position = new Vector3(20, 0, -5);
         wall.transform.position = new Vector3(24, 0, 2);
         var g = Guard(State.Unarmed, new Vector3(20, 0, 0), 0, a, b);
+        // A second guard, called while it waits at its point, keeps to the noise when the wait ends.
+        GameObject a2 = new GameObject("A2"), b2 = new GameObject("B2"), wall2 = new GameObject("Wall2");
+        a2.transform.position = new Vector3(30, 0, 5);
+        b2.transform.position = new Vector3(30, 0, -5);
+        wall2.transform.position = new Vector3(33, 0, 5);
+        var g2 = Guard(State.Unarmed, new Vector3(30, 0, 0), 0, a2, b2);
 
         StandIn.Run(5.2f);
         Assert.True(Dist(g, a.transform) < 0.15f);
+        g2.Enemy_Called(wall2);
         StandIn.Run(6.2f);
         Assert.True(Dist(g, a.transform) < 0.15f);
         StandIn.Run(0.5f);
@@ -76,6 +83,7 @@ public class EnemyTests
         Assert.False(g.FC.activeSelf);
         StandIn.Run(1.6f);
         Assert.True(g.FC.activeSelf && g.Enemy_E.activeSelf);
+        Assert.True(Dist(g2, wall2.transform) <= 1.05f);
     }
 
     [Fact]
@@ -258,22 +266,36 @@ public class EnemyTests
     {
         StandIn.Reset();
         var h = Scene();
-        var go = new GameObject("Dog");
-        go.SetActive(false);
-        go.transform.position = new Vector3(0, 0, 9);
-        var anim = go.AddComponent<Animation>();
-        go.AddComponent<NavMeshAgent>();
-        go.AddComponent<AudioSource>();
-        var body = go.AddComponent<BoxCollider>();
-        var dog = go.AddComponent<DogBehaviour>();
-        dog.Jaw = go.AddComponent<BoxCollider>();
-        dog.Jaw.center = new Vector3(0, 0.5f, 0.7f);
-        dog.Jaw.size = Vector3.one * 0.4f;
-        dog.Jaw.enabled = false;
-        dog.BloodEffect = go;
-        go.AddComponent<ParticleSystem>();
-        dog.DogSounds = Enumerable.Range(0, 4).Select(i => new AudioClip()).ToArray();
-        go.SetActive(true);
+        DogBehaviour Dog(Vector3 at, params GameObject[] des)
+        {
+            var dogObj = new GameObject("Dog");
+            dogObj.SetActive(false);
+            dogObj.transform.position = at;
+            dogObj.AddComponent<Animation>();
+            dogObj.AddComponent<NavMeshAgent>();
+            dogObj.AddComponent<AudioSource>();
+            dogObj.AddComponent<BoxCollider>();
+            var d = dogObj.AddComponent<DogBehaviour>();
+            d.Jaw = dogObj.AddComponent<BoxCollider>();
+            d.Jaw.center = new Vector3(0, 0.5f, 0.7f);
+            d.Jaw.size = Vector3.one * 0.4f;
+            d.Jaw.enabled = false;
+            d.BloodEffect = dogObj;
+            dogObj.AddComponent<ParticleSystem>();
+            d.DogSounds = Enumerable.Range(0, 4).Select(i => new AudioClip()).ToArray();
+            (d.SB, d.Des) = (des.Length > 0 ? DogBehaviour.StartBehviour.Walking : DogBehaviour.StartBehviour.Idle, des);
+            dogObj.SetActive(true);
+            return d;
+        }
+        var dog = Dog(new Vector3(0, 0, 9));
+        var go = dog.gameObject;
+        var anim = go.GetComponent<Animation>();
+        var body = go.GetComponent<BoxCollider>();
+        // A walking dog far off goes round its points: it stops short of each and waits there.
+        GameObject p1 = new GameObject("P1"), p2 = new GameObject("P2");
+        p1.transform.position = new Vector3(30, 0, 2);
+        p2.transform.position = new Vector3(30, 0, -2);
+        var walker = Dog(new Vector3(30, 0, 0), p1, p2);
 
         StandIn.Run(1f);
         Assert.False(dog.Alert_Chk);
@@ -302,6 +324,8 @@ public class EnemyTests
         Assert.False(body.enabled);
         StandIn.Run(2.5f);
         Assert.True(dog == null);
+        StandIn.Run(2f);
+        Assert.True(Dist(walker, p2.transform) > 1.5f);
     }
 
     [Theory]

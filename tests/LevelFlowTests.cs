@@ -77,6 +77,7 @@ public class LevelFlowTests
     {
         StandIn.Reset();
         var h = GameplayScene.Load();
+        h.ui.StartGameButton();
         StandIn.Run(3.5f);
         h.ui.PauseGame();
         Assert.Equal(0f, Time.timeScale);
@@ -88,6 +89,7 @@ public class LevelFlowTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(h.ui.pausePanel.activeSelf);
         Assert.True(h.ui.pauseBtn.gameObject.activeSelf);
+        Assert.True(h.ui.miniMapPanel.activeSelf);
 
         foreach (var (leave, ad) in new (Action<UIManager>, string)[] { (ui => ui.Home(), "stand-in-onHomeInterstitialId"), (ui => ui.Next(), "stand-in-onNextInterstitialId") })
         {
@@ -265,6 +267,8 @@ public class LevelFlowTests
         Type(code, "0");
         for (int tries = 2; tries >= 1; tries--)
         {
+            // A second Enter while the code is checked costs no second try.
+            code.Enter_Pressed();
             code.Enter_Pressed();
             StandIn.Run(0.6f);
             Assert.Equal("Access Denied", code.Screen_Txt.text);
@@ -320,11 +324,27 @@ public class LevelFlowTests
         {
             for (int n = 0; n < 300 && (reels[i][2].text == targets[i].text) != onTarget; n++) StandIn.Step(0.02f);
         }
-        WaitFor(0, false);
-        clicks[0]();
-        Assert.Equal("START", labels[0].text);
-        clicks[0]();
-        Assert.Equal("STOP", labels[0].text);
+        // A reel stopped and started again within a tick moves one place a tick, one tick at a time.
+        for (int i = 0; i < 5; i++)
+        {
+            WaitFor(i, false);
+            clicks[i]();
+            Assert.Equal("START", labels[i].text);
+            clicks[i]();
+            Assert.Equal("STOP", labels[i].text);
+            float last = 0f;
+            int ticks = 0;
+            for (int n = 0; n < 90; n++)
+            {
+                string shown = reels[i][2].text, next = reels[i][3].text;
+                StandIn.Step(0.02f);
+                if (reels[i][2].text == shown) continue;
+                Assert.Equal(next, reels[i][2].text);
+                Assert.True(ticks++ == 0 || Time.time - last > 0.28f);
+                last = Time.time;
+            }
+            Assert.True(ticks >= 3);
+        }
 
         for (int i = 0; i < 5; i++)
         {

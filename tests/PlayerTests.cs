@@ -260,9 +260,13 @@ public class PlayerTests
         var enemy = Animated(O("Enemy", true, O("Bench", true).transform));
         var test = O("Attacker", true).AddComponent<Animation_Test>();
         (test.Enemy = enemy).transform.position = new Vector3(2, 0, 3);
+        enemy.transform.rotation = Quaternion.Euler(10, 170, 0);
         test.ReachEnemy();
         enemy.AddComponent<First_Enemy_Anim>().Call_GetAngryAnim();
         Assert.True(test.transform.parent == enemy.transform.parent && Dist(test, At(enemy)) < 0.01f && Anim(enemy).firedTriggers.Contains("Angry"));
+        // The attack's end keeps the heading (here nearly backwards) and stands the attacker upright.
+        test.StopStealth_Attack();
+        Assert.True(test.transform.parent == null && Mathf.Abs(test.transform.eulerAngles.y - 170f) < 0.1f && Mathf.Abs(test.transform.eulerAngles.x) < 0.1f);
 
         var shooter = Animated(O("Shooter")).AddComponent<Enemy_Behaviour>();
         (shooter.m4GunEquipped, shooter.m4GunHold) = (O("M4 back", true), O("M4 hands"));

@@ -24,6 +24,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waitingOn;
         internal int yieldFrame;
@@ -45,9 +46,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StandIn.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value }));
+            return StandIn.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value }), methodName);
         }
 
+        /// <summary>Stops the coroutines of that name that were started by name.</summary>
+        public void StopCoroutine(string methodName) => StandIn.StopCoroutines(this, c => c.methodName == methodName);
         public void StopCoroutine(IEnumerator routine) => StandIn.StopCoroutines(this, c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) => StandIn.StopCoroutines(this, c => c == routine);
         public void StopAllCoroutines() => StandIn.StopCoroutines(this, c => true);

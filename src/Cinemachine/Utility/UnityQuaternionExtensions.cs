@@ -82,7 +82,7 @@ namespace Cinemachine.Utility
                 // projected onto the plane is used as the reference instead.
                 if (v.AlmostZero())
                 {
-                    if (Vector3.Dot(v, up) > 0)
+                    if (Vector3.Dot(Vector3.forward, up) > 0)
                         v = Vector3.down.ProjectOntoPlane(up);
                     else
                         v = Vector3.up.ProjectOntoPlane(up);
