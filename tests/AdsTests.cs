@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 3: banners, interstitial placements, rewarded videos, billing, popups, consent, analytics,
+// Banners, interstitial placements, rewarded videos, billing, popups, consent, analytics,
 // CustomAd, the mediation test suite and the loading screen, on the Gameplay scene.
 [Collection("Engine")]
 public class AdsTests

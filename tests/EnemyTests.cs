@@ -4,7 +4,7 @@ using UnityEngine.AI;
 using Xunit;
 using State = EnemyCommonBehaviour.State;
 
-/// <summary>Jobs 15-18: guards, pro and laser shooters, the dog and security cameras.</summary>
+/// <summary>Guards, pro and laser shooters, the dog and security cameras.</summary>
 [Collection("Engine")]
 public class EnemyTests
 {

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 4: the level flow on the Gameplay scene, run by the stand-in's frame loop.
+// The level flow on the Gameplay scene, run by the stand-in's frame loop.
 [Collection("Engine")]
 public class LevelFlowTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 2, 3, 4, 20, 21: moving, combat, stealth, intro and cutscenes, camera.</summary>
+/// <summary>Moving, combat, stealth, intro and cutscenes, camera.</summary>
 [Collection("Engine")]
 public class PlayerTests
 {
