@@ -949,9 +949,9 @@ public class AdsManager : MonoBehaviour, AdsPlacement
             Debug.Log("Remove Ads has been purchased, No need to show this pop up any more");
             return;
         }
-        DialogBox rateUSPopUp = Instantiate(DialogBox, Vector3.zero, Quaternion.identity);
-        rateUSPopUp.GetComponent<DialogBox>().SetPopUpDetails("RemoveAdsPopUp", "Want to remove ads?", "Yes", "No", "Tap on YES and purchase REMOVE_ADS bundle to make your game free from ads.", null, null);
-        rateUSPopUp.transform.SetParent(CanvasObj.transform, false);
+        DialogBox removeAdsPopUp = Instantiate(DialogBox, Vector3.zero, Quaternion.identity);
+        removeAdsPopUp.GetComponent<DialogBox>().SetPopUpDetails("RemoveAdsPopUp", "Want to remove ads?", "Yes", "No", "Tap on YES and purchase REMOVE_ADS bundle to make your game free from ads.", null, null);
+        removeAdsPopUp.transform.SetParent(CanvasObj.transform, false);
     }
     /// <summary>
     /// Show Pop Up dialog box which require, popup name, excluding all buttons

@@ -58,16 +58,16 @@ public class Level3Animator : MonoBehaviour
         {
             Enemy.transform.Translate(Vector3.forward * Time.deltaTime * .5f);
 
-            Vector3 targtpos = Enemypos.transform.position - Enemy.transform.position;
+            Vector3 targetDir = Enemypos.transform.position - Enemy.transform.position;
             // Zeroing y keeps the turn to yaw only.
-            targtpos.y = 0f;
-            Quaternion targtbam = Quaternion.LookRotation(targtpos);
+            targetDir.y = 0f;
+            Quaternion targetRotation = Quaternion.LookRotation(targetDir);
 
-            // A lerp with t = 1 returns targtbam exactly, so the enemy snaps to face Enemypos each
-            // frame. The world-based rotation goes into localRotation, so it only holds while
+            // A lerp with t = 1 returns targetRotation exactly, so the enemy snaps to face Enemypos
+            // each frame. The world-based rotation goes into localRotation, so it only holds while
             // Enemy's parent is unrotated.
             Enemy.transform.localRotation = Quaternion.Lerp(this.gameObject.transform.localRotation,
-                                                                     targtbam, 1f);
+                                                                     targetRotation, 1f);
 
         }
 

@@ -47,17 +47,17 @@ public class Lock_Changer : MonoBehaviour
 
     }
 
-    bool chaipi=false;
+    bool tutorialErased=false;
 
     private void OnTriggerEnter(Collider coll)
     {
         if (coll.gameObject.tag.Equals("Player"))
         {
             // The tutorial is erased on this instance's first player entry only.
-            if (!chaipi)
+            if (!tutorialErased)
             {
                 GameManager.Instance.EraseTutorial();
-                chaipi = true;
+                tutorialErased = true;
             }
             // If CheckForLockSituation is false nothing is hidden, so the next entry tries again.
             if (GameManager.Instance && GameManager.Instance.CheckForLockSituation())

@@ -136,7 +136,7 @@ public class UIManager : MonoBehaviour
     /// The string is shown as the fail reason in levelFailText. The panel follows after the delay,
     /// 3 seconds by default.
     /// </summary>
-    public IEnumerator ShowLevelFailUI(string aikPaighamSaiyaanJeeKeNaam, float delay = 3)
+    public IEnumerator ShowLevelFailUI(string failMessage, float delay = 3)
     {
         if (AdsManager.Instance != null)
         {
@@ -149,7 +149,7 @@ public class UIManager : MonoBehaviour
                 print("rate us popup is calling");
             }
         }
-        levelFailText.text = aikPaighamSaiyaanJeeKeNaam;
+        levelFailText.text = failMessage;
         mainPanel.SetActive(false);
         miniMapPanel.SetActive(false);
 
