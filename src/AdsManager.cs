@@ -343,7 +343,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement
             // and opening quote and takes the two-letter code. For example, in
             // `"countryCode":"DE",` it yields DE. An error reply has no such key and sets no code.
             if (arrString.Length > 1)
-                countryCode = arrString.GetValue(1).ToString().Substring(3, 2);
+                countryCode = arrString[1].Substring(3, 2);
         }
         // This runs whether or not a country code was read. If countryCode stays null, it matches
         // none of the listed codes and no consent prompt is shown.

@@ -59,8 +59,8 @@ public class ComputerHack : MonoBehaviour
     bool Chk_B4 = false;
     bool Chk_B5 = false;
 
-    public UnityEngine.UI.Button[] Btn;
-    public UnityEngine.GameObject continueBtn;
+    public Button[] Btn;
+    public GameObject continueBtn;
     public GameObject Tip;
     public AudioClip[] Sounds;
 
@@ -309,7 +309,7 @@ public class ComputerHack : MonoBehaviour
             Chk_B1 = true;
             StopCoroutine("T1_Count");
             // The match compares the displayed strings.
-            if ((T1_).ToString() == T1[2].text)
+            if (T1_.ToString() == T1[2].text)
             {
                 Btn[0].image.color = new Color(0, 1, 0);
                 Btn[0].interactable = false;
@@ -347,7 +347,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B2 = true;
             StopCoroutine("T2_Count");
-            if ((T2_).ToString() == T2[2].text)
+            if (T2_.ToString() == T2[2].text)
             {
                 Btn[1].image.color = new Color(0, 1, 0);
                 Btn[1].interactable = false;
@@ -382,7 +382,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B3 = true;
             StopCoroutine("T3_Count");
-            if ((T3_).ToString() == T3[2].text)
+            if (T3_.ToString() == T3[2].text)
             {
                 Btn[2].image.color = new Color(0, 1, 0);
                 Btn[2].interactable = false;
@@ -417,7 +417,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B4 = true;
             StopCoroutine("T4_Count");
-            if ((T4_).ToString() == T4[2].text)
+            if (T4_.ToString() == T4[2].text)
             {
                 Btn[3].image.color = new Color(0, 1, 0);
                 Btn[3].interactable = false;
@@ -452,7 +452,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B5 = true;
             StopCoroutine("T5_Count");
-            if ((T5_).ToString() == T5[2].text)
+            if (T5_.ToString() == T5[2].text)
             {
                 Btn[4].image.color = new Color(0, 1, 0);
                 Btn[4].interactable = false;

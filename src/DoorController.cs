@@ -2,10 +2,10 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.AI;
 
-public class DoorController : UnityEngine.MonoBehaviour
+public class DoorController : MonoBehaviour
 {
     [HideInInspector]
-    public UnityEngine.AI.NavMeshObstacle DoorObstacle;
+    public NavMeshObstacle DoorObstacle;
     // Use this for initialization
     bool Chk = false;
     void Start()

@@ -1,8 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-public class
-Enemy_Behaviour : EnemyCommonBehaviour
+public class Enemy_Behaviour : EnemyCommonBehaviour
 {
     
     #region Enum
@@ -718,7 +717,7 @@ Enemy_Behaviour : EnemyCommonBehaviour
             
             if (EnemyNav.isActiveAndEnabled)
             {
-                EnemyNav.SetDestination(Enemy_Destinations[0].transform.transform.position);
+                EnemyNav.SetDestination(Enemy_Destinations[0].transform.position);
             }
         }
 

@@ -3,6 +3,6 @@ using UnityEngine;
 /// <summary>
 /// Animator state behaviour with no overrides, so attaching it changes nothing.
 /// </summary>
-public class ExitFromTakeDown : UnityEngine.StateMachineBehaviour {
+public class ExitFromTakeDown : StateMachineBehaviour {
 	 
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class First_Anim : UnityEngine.MonoBehaviour
+public class First_Anim : MonoBehaviour
 {
     public GameObject Level_AController;
     public GameObject FirstAnim;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Opening cutscene steps: voice and impact sounds, enabling the player, the enemy's retreat,
 /// fading and moving on to the next stage.
 /// </summary>
-public class First_Anim_Cam : UnityEngine.MonoBehaviour
+public class First_Anim_Cam : MonoBehaviour
 {
     public GameObject Fader;
     public GameObject Parent;
@@ -34,14 +34,14 @@ public class First_Anim_Cam : UnityEngine.MonoBehaviour
     public void StartPLayer(int n)
     {
         if (Constants.isSoundOn() == true)
-            GetComponent<UnityEngine.AudioSource>().PlayOneShot(DontMove);
+            GetComponent<AudioSource>().PlayOneShot(DontMove);
         Player.SetActive(true);
     }
 
     void _playDontKilme()
     {
         if (Constants.isSoundOn() == true)
-            GetComponent<UnityEngine.AudioSource>().PlayOneShot(DontKill);
+            GetComponent<AudioSource>().PlayOneShot(DontKill);
     }
 
     /// <summary>
@@ -52,8 +52,8 @@ public class First_Anim_Cam : UnityEngine.MonoBehaviour
     {
         if (Constants.isSoundOn() == true)
         {
-            GetComponent<UnityEngine.AudioSource>().PlayOneShot(Attack_1);
-            GetComponent<UnityEngine.AudioSource>().PlayOneShot(attack_2);
+            GetComponent<AudioSource>().PlayOneShot(Attack_1);
+            GetComponent<AudioSource>().PlayOneShot(attack_2);
         }
         Invoke("BoneBreakage", 1.5f);
     }
@@ -61,13 +61,13 @@ public class First_Anim_Cam : UnityEngine.MonoBehaviour
     public void BoneBreakage()
     {
         if (Constants.isSoundOn() == true)
-            GetComponent<UnityEngine.AudioSource>().PlayOneShot(boneBreak);
+            GetComponent<AudioSource>().PlayOneShot(boneBreak);
     }
 
     public void _PlayRadio()
     {
         if (Constants.isSoundOn() == true)
-            GetComponent<UnityEngine.AudioSource>().PlayOneShot(policeRadio);
+            GetComponent<AudioSource>().PlayOneShot(policeRadio);
     }
 
     public void NV_Active(int n)

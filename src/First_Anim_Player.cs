@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Has no behaviour, because Start and Update are both empty.
 /// </summary>
-public class First_Anim_Player : UnityEngine.MonoBehaviour
+public class First_Anim_Player : MonoBehaviour
 {
 
 	// Use this for initialization
